@@ -1,0 +1,11 @@
+namespace Bouncy.Engine
+{
+    /// <summary>
+    /// Covers horizontal directions only.
+    /// </summary>
+    public enum MoveDirection
+    {
+        Right,
+        Left
+    }
+}
