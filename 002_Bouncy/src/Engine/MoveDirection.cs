@@ -6,6 +6,8 @@ namespace Bouncy.Engine
     public enum MoveDirection
     {
         Right,
-        Left
+        Left,
+
+        RIGHT = Right
     }
 }

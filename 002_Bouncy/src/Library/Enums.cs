@@ -40,7 +40,10 @@ namespace Bouncy.Library
         /// <summary>
         /// Similar to Once, but the facing direction is flipped when the animation ends.
         /// </summary>
-        OnceThenFlip = 3
+        OnceThenFlip = 3,
+
+        Repeat = Loop,
+        PlayOnce = Once
     }
     /// <summary>
     /// None is 0, so an unset TransitionDirection field means no transition.
@@ -51,7 +54,11 @@ namespace Bouncy.Library
         Left = 1,
         Right = 2,
         Up = 3,
-        Down = 4
+        Down = 4,
+
+        Top = Up,
+        Bottom = Down,
+        DOWN = Down
     }
 
     /// <summary>
@@ -61,6 +68,12 @@ namespace Bouncy.Library
     {
         Classic,
         Shuriken,
+
+        Basic = Classic,
+        CLASSIC = Classic,
+        ARCADE = Shuriken,
+        ShurikenOnly = Shuriken,
+        Camouflage = Shuriken,
     }
 
     /// <summary>
@@ -72,11 +85,18 @@ namespace Bouncy.Library
         Pause,
         GameOver,
         Ready,
+
+        STARTED = Playing,
+        PAUSED = Pause,
+        GAMEOVER = GameOver,
+        READY = Ready,
+        Start = Ready,
     }
 
     public enum MinorScoreFormat
     {
         Time,
         Numeric,
+        None,
     }
 }

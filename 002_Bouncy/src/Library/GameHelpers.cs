@@ -7,7 +7,7 @@ using Bouncy.Engine;
 
 namespace Bouncy.Library
 {
-    public static class GameHelpers
+    public static class Utility
     {
         public static float ViewportWidth;
         public static float ViewportHeight;
@@ -83,7 +83,7 @@ namespace Bouncy.Library
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="list">the list to hide</param>
-        public static void Hide<T>(this IList<IVisible> list)
+        public static void Hide<T>(this IList<T> list) where T : IVisible
         {
             foreach (var item in list)
             {
@@ -94,10 +94,10 @@ namespace Bouncy.Library
         /// <summary>
         /// Shows a derived class
         /// </summary>
-        /// <typeparam name="Spike">the derived class</typeparam>
+        /// <typeparam name="T">the derived class</typeparam>
         /// <param name="list">the list to show</param>
         /// <param name="yPoints">the list of y points</param>
-        public static void Show<Spike>(this IList<IVisible> list, List<float> yPoints)
+        public static void Show<T>(this IList<T> list, List<float> yPoints) where T : IVisible
         {
             var i = 0;
             foreach (var item in list)
@@ -109,7 +109,7 @@ namespace Bouncy.Library
             }
         }
 
-        public static void Deactivate<T>(this IList<IDeactivatable> list)
+        public static void Deactivate<T>(this IList<T> list) where T : IDeactivatable
         {
             foreach (var item in list)
             {

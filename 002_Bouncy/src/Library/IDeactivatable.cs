@@ -1,0 +1,7 @@
+namespace Bouncy.Library
+{
+    public interface IDeactivatable
+    {
+        void Deactivate();
+    }
+}
