@@ -9,7 +9,7 @@ internal abstract partial class ServerRequest : ServiceOperation, IOperation
 	/// through to ApplyResults. Exceptions from the handler or from ApplyResults end the operation
 	/// with FinishedWithFailure.
 	/// </summary>
-	public override void HandleResponse(RequestInfo info)
+	protected override void HandleResponse(RequestInfo info)
 	{
 		if (State == ActionState.FinishedWithCancel || State == ActionState.FinishedWithFailure || State == ActionState.FinishedWithSuccess)
 		{

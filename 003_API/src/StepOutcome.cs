@@ -5,5 +5,6 @@ internal enum StepOutcome
 {
 	FinishWithSuccess,
 	FinishWithFailure,
-	Continue
+	Continue,
+	Skip
 }

@@ -1,12 +1,6 @@
 using System.IO.IsolatedStorage;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Resources;
-using Microsoft.Phone.Controls;
-using Microsoft.Phone.Info;
-using Microsoft.Phone.Net.NetworkInformation;
-using Microsoft.Phone.Tasks;
 
 namespace Pridavex.CoreSocial.API
 {

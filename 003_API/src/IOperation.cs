@@ -1,0 +1,11 @@
+using System;
+
+internal interface IOperation
+{
+    string Name { get; }
+    ActionState State { get; }
+    bool IsAsynchronous();
+    void Start(ExecutionContext context);
+    void Cancel2(object reason);
+    event EventHandler<RequestCompletedEventArgs> Completed;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A set of named request parameters.
+/// </summary>
+internal interface IParameterSet
+{
+}

@@ -1,0 +1,9 @@
+internal sealed partial class LogProviderAdapter
+{
+    private readonly string m_category;
+
+    public LogProviderAdapter(string category)
+    {
+        m_category = category;
+    }
+}
