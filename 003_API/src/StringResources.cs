@@ -63,6 +63,8 @@ internal static class StringResources
     public const string PATH_CHALLENGE = "challenge";
     public const string PATH_PURCHASE = "purchase";
     public const string PATH_PAYMENT_METHODS = "payment";
+    public const string PATH_SCORE = "score";
+    public const string PATH_TERMS = "terms";
     public const string HEADER_GAME_ID = "X-Game-Id";
     public const string HEADER_DEVICE_ID = "X-Device-Id";
     public const string HEADER_DEVICE_PASSWORD = "X-Device-Password";
@@ -95,6 +97,9 @@ internal static class StringResources
     public const string KEY_SECRET = "secret";
     public const string KEY_PROVIDER_USER_ID = "providerUserId";
     public const string KEY_CURRENCY = "currency";
+    public const string KEY_GAME = "game";
+    public const string KEY_CONTEXT = "context";
+    public const string KEY_NATIONALITY = "nationality";
     public const string REQUEST_PARAM_DEVICE_ID = "deviceId";
     public const string REQUEST_PARAM_IMAGE = "image";
     public const string REQUEST_PARAM_IMAGE_ID = "imageId";
@@ -110,12 +115,14 @@ internal static class StringResources
     public const string REQUEST_PARAM_USER = "user";
     public const string REQUEST_PARAM_QUERY = "query";
     public const string REQUEST_PARAM_ITEM = "item";
+    public const string REQUEST_PARAM_SCOPE = "scope";
     public const string RESPONSE_DATA_KEY_ACHIEVEMENTS = "achievements";
     public const string RESPONSE_DATA_KEY_FOLLOWING = "following";
     public const string RESPONSE_DATA_KEY_ID = "id";
     public const string RESPONSE_DATA_KEY_ITEM = "item";
     public const string RESPONSE_DATA_KEY_ITEMS = "items";
     public const string RESPONSE_DATA_KEY_PASSWORD = "password";
+    public const string RESPONSE_DATA_KEY_PROPOSED_LOGINS = "proposedLogins";
     public const string RESPONSE_DATA_KEY_PURCHASE = "purchase";
     public const string RESPONSE_DATA_KEY_SCORE = "score";
     public const string RESPONSE_DATA_KEY_SCORES = "scores";

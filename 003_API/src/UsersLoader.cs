@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Pridavex.CoreSocial.API.Model;
 
-internal sealed class UsersLoader : RangedListOperation
+internal sealed partial class UsersLoader : RangedListOperation
 {
     /// <summary>
     /// Accepts two shapes: a user object holding a "following" array, or a top-level array of

@@ -8,7 +8,7 @@ namespace Pridavex.CoreSocial.API
     /// server address (environment variable PRIDAVEX_SERVER_URL, else this machine on DefaultPort).
     /// Events reach the game through the IEventDispatcher given here.
     /// </summary>
-    public sealed class PridavexClient : IServiceProviderExt
+    public sealed partial class PridavexClient : IServiceProviderExt
     {
         public const int DefaultPort = 8642;
         public const string ServerUrlVariable = "PRIDAVEX_SERVER_URL";
@@ -32,8 +32,7 @@ namespace Pridavex.CoreSocial.API
             Game = game;
             m_licenseGuard = licenseGuard;
             EventDispatcher.Dispatcher = dispatcher;
-            string url = Environment.GetEnvironmentVariable(ServerUrlVariable);
-            ServerUrl = string.IsNullOrEmpty(url) ? "http://127.0.0.1:" + DefaultPort + "/" : (url.EndsWith("/") ? url : url + "/");
+            ServerUrl = ServerAddress();
             m_keySource = new CryptoKeySource(game);
             m_processor = new LoggingOperation(this);
             Session = new Session(this);
@@ -80,6 +79,18 @@ namespace Pridavex.CoreSocial.API
             if (serviceType == typeof(ISocialNetworkController))
             {
                 return new SocialProviderAuthenticator(this);
+            }
+            if (serviceType == typeof(ISessionController))
+            {
+                return new SessionController(this);
+            }
+            if (serviceType == typeof(IUserController))
+            {
+                return new UserController(this);
+            }
+            if (serviceType == typeof(IScoreController))
+            {
+                return new ScoreController(this);
             }
             return null;
         }
