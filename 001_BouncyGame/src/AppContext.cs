@@ -5,9 +5,9 @@ namespace Bouncy.Game
 
 	using Bouncy.Library;
 
-	#region --Singleton--[GameManager]
+	#region --Singleton--[AppContext]
 
-	public class GameManager : IDisposable
+	public class AppContext : IDisposable
 	{
 		#region --Fields--
 
@@ -31,7 +31,7 @@ namespace Bouncy.Game
 
 		#region --Singleton--
 
-		public static GameManager Instance
+		public static AppContext Instance
 		{
 			get
 			{
@@ -39,9 +39,9 @@ namespace Bouncy.Game
 			}
 		}
 
-		private static GameManager singleton;
+		private static AppContext singleton;
 
-		private GameManager()
+		private AppContext()
 		{
 		}
 
@@ -51,10 +51,10 @@ namespace Bouncy.Game
 
 		public static void Initialize()
 		{
-			singleton = new GameManager();
+			singleton = new AppContext();
 			// Defaults that stay in place when loading fails.
 			singleton.gameData = new GameData();
-			GameManager.Load();
+			AppContext.Load();
 			// Must follow Load, because a successful load replaces gameData; this forces the
 			// prompt flag on whatever was stored.
 			singleton.gameData.RatePrompt = true;
@@ -65,8 +65,8 @@ namespace Bouncy.Game
 			string errorMessage = null;
 			if (M.LoadGameData(out GameData, out errorMessage))
 			{
-				GameManager.GameData = GameData;
-				GameManager.GameData.IsLegacy = Utility.LegacyCheck(GameData);
+				AppContext.GameData = GameData;
+				AppContext.GameData.IsLegacy = Utility.LegacyCheck(GameData);
 			}
 			else
 			{
@@ -81,7 +81,7 @@ namespace Bouncy.Game
 		public static void Save()
 		{
 			string errorMessage = string.Empty;
-			if (!M.SaveGameData(GameManager.GameData, out errorMessage))
+			if (!M.SaveGameData(AppContext.GameData, out errorMessage))
 			{
 				if (errorMessage.Contains("StackTrace"))
 				{
@@ -116,20 +116,20 @@ namespace Bouncy.Game
 						{
 							// Saves only for a strictly higher score, so a tie does not write to
 							// storage.
-							if (GameManager.GameData.HiScore < score)
+							if (AppContext.GameData.HiScore < score)
 							{
-								GameManager.GameData.HiScore = score;
-								GameManager.Save();
+								AppContext.GameData.HiScore = score;
+								AppContext.Save();
 							}
 						}
 						break;
 
 					default:
 						{
-							if (GameManager.GameData.CamoHiScore < score)
+							if (AppContext.GameData.CamoHiScore < score)
 							{
-								GameManager.GameData.CamoHiScore = score;
-								GameManager.Save();
+								AppContext.GameData.CamoHiScore = score;
+								AppContext.Save();
 							}
 						}
 						break;

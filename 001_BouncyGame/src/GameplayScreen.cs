@@ -73,7 +73,7 @@ namespace Bouncy.Game
 
         List<Shuriken> shurikens;
 
-        ParticleEmitter bitExplosion;
+        ParticleSystem bitExplosion;
 
         float gameoverTimer = 0;
         float pauseAlpha;
@@ -181,7 +181,7 @@ namespace Bouncy.Game
 
                 hero.Sprite.SetFrame(0);
 
-                bitExplosion = new ParticleEmitter(ScreenManager.Game, "Particles/BitExplosion")
+                bitExplosion = new ParticleSystem(ScreenManager.Game, "Particles/BitExplosion")
                 {
                     DrawOrder = 200
                 };

@@ -35,7 +35,7 @@ namespace Bouncy.Game
 
 		static Panel logo;
 
-		BitMe bitMe;
+		Sprite bitMe;
 
 		ButtonControl button;
 
@@ -67,11 +67,11 @@ namespace Bouncy.Game
 
 				// BitMe needs content loaded and its position centred at 240 on the 480-wide
 				// layout.
-				bitMe = new BitMe(content.Load<Texture2D>("BitMeAnim"), new Vector2(240, 280), 8, 8, 1, TransitionAlpha);
+				bitMe = new Sprite(content.Load<Texture2D>("BitMeAnim"), new Vector2(240, 280), 8, 8, 1, TransitionAlpha);
 
-				bitMe.AddAnimation(new BitAnimation("idle", 0, 0, 100, AnimationType.Repeat));
-				bitMe.AddAnimation(new BitAnimation("blink", 1, 3, 100, AnimationType.PlayOnce));
-				bitMe.AddAnimation(new BitAnimation("dblink", 1, 7, 100, AnimationType.PlayOnce));
+				bitMe.AddAnimation(new Animation("idle", 0, 0, 100, AnimationType.Repeat));
+				bitMe.AddAnimation(new Animation("blink", 1, 3, 100, AnimationType.PlayOnce));
+				bitMe.AddAnimation(new Animation("dblink", 1, 7, 100, AnimationType.PlayOnce));
 				bitMe.SetCurrentAnimation("idle");
 
 				// Invisible hit area over the mascot; tapping it changes the background.

@@ -1,20 +1,37 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using Bouncy.Game;
+using Bouncy.Host;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input.Touch;
+using Xunit;
+
+// The game, the SDK's dispatcher and the prompts' standard input are shared by the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Bouncy.Tests
 {
     /// <summary>
-    /// MonoGame binds its GL context to the thread that made the game, so every graphics call of
-    /// the tests runs on one thread of its own (under xvfb).
+    /// The one BitGame of the test run (under xvfb), as Program starts it. MonoGame binds its GL
+    /// context to the thread that made the game, so every call on it runs on one thread of its own.
     /// </summary>
     public static class Gfx
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
-        static Microsoft.Xna.Framework.Game game;
+        static int touchId = 10;
+
+        public static BitGame Game;
+        public static PhoneHost Host;
+        public static ScreenManager Screens;
+        /// <summary>
+        /// The screens right after Launching.
+        /// </summary>
+        public static string[] Launched;
 
         static Gfx()
         {
@@ -31,7 +48,11 @@ namespace Bouncy.Tests
             {
                 work.Add(() =>
                 {
-                    try { result = func(); }
+                    try
+                    {
+                        Start();
+                        result = func();
+                    }
                     catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
                     done.Set();
                 });
@@ -46,18 +67,56 @@ namespace Bouncy.Tests
             Run(() => { action(); return 0; });
         }
 
+        static void Start()
+        {
+            if (Game != null) return;
+            // Prompts read no answer unless a test gives one.
+            Console.SetIn(new StringReader(""));
+            PhoneHost.TombstonePath = Path.Combine(Path.GetTempPath(), "bouncy-tests-" + Environment.ProcessId + ".json");
+            Game = new BitGame();
+            Host = new PhoneHost(Game);
+            Game.Components.Add(Host);
+            Game.InactiveSleepTime = TimeSpan.Zero;
+            Screens = Game.Components.OfType<ScreenManager>().First();
+            Game.RunOneFrame();
+            Launched = Names();
+        }
+
         public static Texture2D Texture(int width, int height)
         {
-            return Run(() =>
-            {
-                if (game == null)
-                {
-                    game = new Microsoft.Xna.Framework.Game();
-                    new GraphicsDeviceManager(game);
-                    game.RunOneFrame();
-                }
-                return new Texture2D(game.GraphicsDevice, width, height);
-            });
+            return Run(() => new Texture2D(Game.GraphicsDevice, width, height));
+        }
+
+        public static string[] Names()
+        {
+            return Screens.GetScreens().Select(s => s.GetType().Name).ToArray();
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Game.RunOneFrame();
+        }
+
+        public static void Tap(float x, float y)
+        {
+            int id = touchId++;
+            Host.Touch(id, TouchLocationState.Pressed, new Vector2(x, y));
+            Frames(1);
+            Host.Touch(id, TouchLocationState.Released, new Vector2(x, y));
+            Frames(3);
+        }
+
+        /// <summary>
+        /// Starts over at the main menu, as after Launching, and waits for its panels to slide in.
+        /// </summary>
+        public static void MainMenu()
+        {
+            foreach (var screen in Screens.GetScreens())
+                Screens.RemoveScreen(screen);
+            Screens.AddScreen(new BackgroundScreen(), PlayerIndex.One);
+            Screens.AddScreen(new MainMenuScreen(), PlayerIndex.One);
+            Frames(200);
         }
     }
 }

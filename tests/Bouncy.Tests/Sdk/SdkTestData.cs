@@ -3,6 +3,8 @@ using Pridavex.CoreSocial.API.Model;
 
 namespace Bouncy.Tests.Sdk
 {
+    using Game = Pridavex.CoreSocial.API.Model.Game;
+
     // Test doubles: a processor that only counts what it is asked to send, and a license guard.
     internal sealed class CountingProcessor : ILockProvider
     {

@@ -12,6 +12,8 @@ using static Bouncy.Tests.Sdk.SdkTestData;
 
 namespace Bouncy.Tests.Sdk
 {
+    using Game = Pridavex.CoreSocial.API.Model.Game;
+
     public class TransportTests
     {
         private static byte[] Key { get { return new CryptoKeySource(TestGame).Key; } }
