@@ -110,6 +110,7 @@ namespace Bouncy.Host
             deactivated = true;
             PhoneApplicationService.Current.OnDeactivated();
             SaveState();
+            Freeze(true);
         }
 
         void Game_Activated(object sender, EventArgs e)
@@ -117,6 +118,7 @@ namespace Bouncy.Host
             if (!deactivated)
                 return;
             deactivated = false;
+            Freeze(false);
             PhoneApplicationService.Current.OnActivated(true);
             DeleteTombstone();
         }
@@ -126,6 +128,14 @@ namespace Bouncy.Host
             closed = true;
             PhoneApplicationService.Current.OnClosing();
             DeleteTombstone();
+        }
+
+        // A deactivated phone app is dormant: the game's other components stop updating until it is activated.
+        void Freeze(bool dormant)
+        {
+            foreach (IGameComponent component in Game.Components)
+                if (component != this && component is GameComponent updated)
+                    updated.Enabled = !dormant;
         }
 
         static void DeleteTombstone()

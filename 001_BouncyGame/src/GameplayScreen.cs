@@ -295,6 +295,7 @@ namespace Bouncy.Game
         public override void Unload()
         {
             content.Unload();
+            AppContext.PlayData.OnScoreChanged -= Game_OnScoreChanged;
 
             // Drops the snapshot so a later GameplayScreen does not restore a finished session.
             if (PhoneApplicationService.Current.State.ContainsKey("AutoSave"))

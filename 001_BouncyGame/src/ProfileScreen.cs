@@ -303,6 +303,7 @@ namespace Bouncy.Game
         public override void Unload()
         {
             content.Unload();
+            PridavexHandler.OnUserInformationChangeResponse -= PridavexHandler_OnUserInformationChangeResponse;
         }
 
         #endregion

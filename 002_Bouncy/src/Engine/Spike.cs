@@ -84,6 +84,7 @@ namespace Bouncy.Engine
         public void Deserialize(SpikeData data)
         {
             Hidden = data.Hidden;
+            slide = data.Hidden ? 0f : 1f;
             Position = new Vector2(data.X, data.Y);
         }
     }

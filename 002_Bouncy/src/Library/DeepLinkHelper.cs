@@ -1,15 +1,16 @@
 using System;
+using System.Reflection;
 
 namespace Bouncy.Library
 {
     public static class DeepLinkHelper
     {
         /// <summary>
-        /// The link that starts this game: the running program's file URI.
+        /// The link that starts this game: the file URI of the running game's program.
         /// </summary>
         public static string BuildApplicationDeepLink()
         {
-            return new Uri(Environment.ProcessPath).AbsoluteUri;
+            return new Uri(Assembly.GetEntryAssembly().Location).AbsoluteUri;
         }
     }
 }

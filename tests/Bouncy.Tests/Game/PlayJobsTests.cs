@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.Json;
+using System.Threading;
+using Bouncy.Engine;
+using Bouncy.Game;
+using Bouncy.Host;
+using Bouncy.Library;
+using Bouncy.ParticleEngine;
+using Microsoft.Phone.Shell;
+using Microsoft.Xna.Framework.Input;
+using PridavexServer;
+using Xunit;
+using AppContext = Bouncy.Game.AppContext;
+
+namespace Bouncy.Tests
+{
+    // Play jobs through BitGame's screens. Scores go to each test's own server stand-in and game id;
+    // the saved best scores are put back afterwards.
+    public class PlayJobsTests : IDisposable
+    {
+        const string Secret = "YOUR_PRIDAVEX_GAME_SECRET";
+        readonly string gameId = Guid.NewGuid().ToString("N");
+        readonly Server server;
+        readonly StringWriter output = new StringWriter();
+        readonly TextWriter stdout = Console.Out;
+        readonly int[] best;
+
+        public PlayJobsTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = Server.Start(port, Secret);
+            Environment.SetEnvironmentVariable("PRIDAVEX_SERVER_URL", "http://127.0.0.1:" + port + "/");
+            PridavexHandler.Initialize("Pixel Bounce", gameId, Secret, "CVH", new Version(1, 0));
+            best = Gfx.Run(() => new[] { AppContext.GameData.HiScore, AppContext.GameData.CamoHiScore });
+            Console.SetOut(output);
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(stdout);
+            Console.SetIn(new StringReader(""));
+            server.Stop();
+            foreach (string file in Directory.GetFiles(Path.Combine(StorageProvider.Root, "Pridavex"), gameId + ".*"))
+                File.Delete(file);
+            Gfx.Run(() => { (AppContext.GameData.HiScore, AppContext.GameData.CamoHiScore) = (best[0], best[1]); AppContext.Save(); });
+        }
+
+        static GameStatus Status => AppContext.PlayData.CurrentGameStatus;
+        static string Top => Gfx.Names().Last();
+
+        static GameplayScreen Play(float modeY)
+        {
+            Gfx.MainMenu();
+            Gfx.Tap(240, 460);
+            Gfx.Frames(60);
+            Gfx.Tap(240, modeY);
+            Gfx.Frames(100);
+            return Gfx.Screens.GetScreens().OfType<GameplayScreen>().Last();
+        }
+
+        // A player's taps: one whenever the hero falls below a height clear of the spikes ahead.
+        static void Fly(GameplayScreen game, int score)
+        {
+            for (int i = 0; i < 5000 && AppContext.PlayData.Score < score; i++)
+            {
+                var c = game.GeneratePlayCache();
+                var spikes = (c.BitMe.VelocityX > 0 ? c.RSpikes : c.LSpikes).Where(s => !s.Hidden).ToList();
+                float target = Enumerable.Range(18, 47).Select(t => t * 10f).Where(t => spikes.All(s => t + 23 < s.Y || t - 79 > s.Y + 50))
+                    .OrderBy(t => Math.Abs(t - c.BitMe.Y)).First();
+                if (c.BitMe.Y > target && c.BitMe.VelocityY > 0) Gfx.Tap(240, 400); else Gfx.Frames(1);
+            }
+            Assert.Equal(score, AppContext.PlayData.Score);
+        }
+
+        // The hero just short of the right wall, no spike there, score - 1 points made.
+        static void Wall(GameplayScreen game, int score)
+        {
+            var c = game.GeneratePlayCache();
+            c.Score = score - 1;
+            (c.BitMe.X, c.BitMe.Y, c.BitMe.Gravity, c.BitMe.Direction) = (458, 400, 0.07f, MoveDirection.Left);
+            c.RSpikes.ForEach(s => s.Hidden = true);
+            game.RestoreData(c);
+            Gfx.Frames(5);
+        }
+
+        static void Back()
+        {
+            var keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            keys.Add(Keys.Escape);
+            Gfx.Frames(1);
+            keys.Remove(Keys.Escape);
+            Gfx.Frames(3);
+        }
+
+        // The window losing or getting back the focus, as MonoGame reports it.
+        static void Focus(bool on) => typeof(Microsoft.Xna.Framework.Game).GetMethod(on ? "OnActivated" : "OnDeactivated",
+            BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gfx.Game, new object[] { Gfx.Game, EventArgs.Empty });
+
+        static void WaitSubmitted()
+        {
+            for (int i = 0; i < 500 && !AppContext.PlayData.ScoreSubmitted; i++, Thread.Sleep(10))
+                Gfx.Frames(1);
+            Assert.True(AppContext.PlayData.ScoreSubmitted);
+        }
+
+        [Fact]
+        public void ClassicWaitsForATapThenScoresAtEachWallUntilTheHeroDies() => Gfx.Run(() =>
+        {
+            var game = Play(260);
+            var ready = game.GeneratePlayCache();
+            Gfx.Frames(100);
+            Assert.Equal((GameStatus.READY, ready.BitMe.X, 2), (Status, game.GeneratePlayCache().BitMe.X, ready.RSpikes.Count(s => !s.Hidden)));
+
+            Gfx.Tap(240, 400);
+            Fly(game, 1);
+            var c = game.GeneratePlayCache();
+            Assert.True(c.RSpikes.All(s => s.Hidden) && c.LSpikes.Count(s => !s.Hidden) == 2);
+            Fly(game, 5);
+            c = game.GeneratePlayCache();
+            Assert.Equal((0.08, 3), (Math.Round(Math.Abs(c.BitMe.Gravity), 3), c.SpikeCount));
+
+            var boom = Gfx.Game.Components.OfType<ParticleSystem>().Last();
+            int free = boom.FreeParticleCount;
+            for (int i = 0; i < 400 && Status != GameStatus.GAMEOVER; i++)
+                Gfx.Frames(1);
+            Assert.True(game.GeneratePlayCache().BitMe.IsDead && boom.FreeParticleCount < free);
+            Assert.NotEqual("GameOverScreen", Top);
+            Gfx.Frames(200);
+            Assert.Equal("GameOverScreen", Top);
+        });
+
+        [Fact]
+        public void ArcadeAddsAShurikenEverySevenPointsUpToFiveAndAShurikenKills() => Gfx.Run(() =>
+        {
+            var game = Play(500);
+            Func<int> active = () => game.GeneratePlayCache().Shurikens.Count(s => s.Active);
+            Assert.Equal(1, active());
+            Gfx.Tap(240, 400);
+            foreach (var (score, count) in new[] { (6, 1), (7, 2), (14, 3), (21, 4), (28, 5), (35, 5) })
+            {
+                Wall(game, score);
+                Assert.Equal(count, active());
+            }
+
+            var c = game.GeneratePlayCache();
+            var shuriken = c.Shurikens.First(s => s.Active);
+            (shuriken.X, shuriken.Y) = (c.BitMe.X, c.BitMe.Y);
+            game.RestoreData(c);
+            Console.SetIn(new StringReader("1\n"));
+            Gfx.Frames(2);
+            Assert.Equal(GameStatus.GAMEOVER, Status);
+            WaitSubmitted();
+            Assert.Equal((best[0], Math.Max(best[1], 35)), (AppContext.GameData.HiScore, AppContext.GameData.CamoHiScore));
+        });
+
+        [Fact]
+        public void EscapePausesThePlayResumeGoesOnAndHomeLeavesIt() => Gfx.Run(() =>
+        {
+            var game = Play(260);
+            Gfx.Tap(240, 400);
+            Gfx.Frames(10);
+            Back();
+            Assert.Equal("PauseScreen", Top);
+            var paused = game.GeneratePlayCache().BitMe;
+            Gfx.Frames(100);
+            Assert.Equal(paused.X, game.GeneratePlayCache().BitMe.X);
+
+            Gfx.Tap(180, 390);
+            Assert.Equal((GameStatus.STARTED, "GameplayScreen"), (Status, Top));
+            Gfx.Frames(5);
+            Assert.True(game.GeneratePlayCache().BitMe.X > paused.X);
+
+            Back();
+            Gfx.Tap(300, 390);
+            Gfx.Frames(100);
+            Assert.Equal(new[] { "BackgroundScreen", "MainMenuScreen" }, Gfx.Names());
+        });
+
+        [Fact]
+        public void GameOverKeepsTheBestScoreSharesRestartsAndOnlySubmitsScoresAboveZero() => Gfx.Run(() =>
+        {
+            var game = Play(260);
+            Console.SetIn(new StringReader("1\n"));
+            Gfx.Tap(240, 400);
+            Fly(game, 1);
+            Gfx.Frames(400);
+            Assert.Equal("GameOverScreen", Top);
+            WaitSubmitted();
+            M.LoadGameData(out GameData saved, out _);
+            Assert.Equal((Math.Max(best[0], 1), best[1]), (saved.HiScore, saved.CamoHiScore));
+
+            Gfx.Tap(360, 460);
+            Assert.Contains("I scored 1 points", output.ToString());
+            Assert.Contains(DeepLinkHelper.BuildApplicationDeepLink(), output.ToString());
+
+            Gfx.Tap(120, 460);
+            Gfx.Frames(100);
+            Assert.NotSame(game, Gfx.Screens.GetScreens().OfType<GameplayScreen>().Single());
+            Assert.Equal((GameStatus.READY, GameMode.CLASSIC), (Status, AppContext.GameMode));
+            Gfx.Tap(240, 400);
+            Gfx.Frames(400);
+            Assert.Equal("GameOverScreen", Top);
+            Thread.Sleep(500);
+            Gfx.Frames(5);
+            Assert.False(AppContext.PlayData.ScoreSubmitted);
+            Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("POST score"));
+
+            Back();
+            Gfx.Frames(100);
+            Assert.Equal(new[] { "BackgroundScreen", "MainMenuScreen" }, Gfx.Names());
+
+            Play(260);
+            Gfx.Tap(240, 400);
+            Gfx.Frames(400);
+            Gfx.Tap(240, 460);
+            Gfx.Frames(100);
+            Assert.Equal(new[] { "BackgroundScreen", "MainMenuScreen", "LeaderboardScreen" }, Gfx.Names());
+        });
+
+        [Fact]
+        public void SuspendedPlayResumesReadyAndATombstonedOneComesBackTheSame() => Gfx.Run(() =>
+        {
+            var game = Play(500);
+            Gfx.Tap(240, 400);
+            Wall(game, 3);
+            Focus(false);
+            var tomb = JsonSerializer.Deserialize<LeaderboardEntry>(
+                JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(PhoneHost.TombstonePath))["AutoSave"][1]);
+            Gfx.Frames(100);
+            Assert.Equal(tomb.BitMe.X, game.GeneratePlayCache().BitMe.X);
+            Focus(true);
+            Gfx.Frames(100);
+            Assert.Equal((GameStatus.READY, tomb.BitMe.X), (Status, game.GeneratePlayCache().BitMe.X));
+
+            // The process ended while suspended: State comes back from the tombstone file.
+            Gfx.Screens.Deactivate();
+            foreach (var screen in Gfx.Screens.GetScreens())
+                Gfx.Screens.RemoveScreen(screen);
+            PhoneApplicationService.Current.State["AutoSave"] = tomb;
+            AppContext.GameMode = GameMode.CLASSIC;
+            Assert.True(Gfx.Screens.Activate(false));
+            var back = Gfx.Screens.GetScreens().OfType<GameplayScreen>().Single().GeneratePlayCache();
+            Assert.Equal((GameStatus.READY, 3, GameMode.ARCADE), (Status, back.Score, back.PlayMode));
+            Assert.Equal(tomb.RSpikes.Concat(tomb.LSpikes).Select(s => (s.Y, s.Hidden)), back.RSpikes.Concat(back.LSpikes).Select(s => (s.Y, s.Hidden)));
+            Assert.Equal(tomb.Shurikens.Select(s => (s.X, s.Active)), back.Shurikens.Select(s => (s.X, s.Active)));
+        });
+    }
+}
