@@ -8,7 +8,6 @@ using Bouncy.Game;
 using Bouncy.Library;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 using Xunit;
 using AppContext = Bouncy.Game.AppContext;
 
@@ -19,31 +18,15 @@ namespace Bouncy.Tests
         // Prompts and task lines go to standard output.
         static readonly StringWriter output = new StringWriter();
 
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                Gfx.Frames(1);
-                Thread.Sleep(4);
-            }
-            Assert.True(done());
-        }
-
         // The prompt's answer is read and its callback has run.
         static void Answer(string line, Action open)
         {
             var input = new StringReader(line + "\n");
             Console.SetIn(input);
             open();
-            Until(() => input.Peek() < 0);
+            Gfx.Until(() => input.Peek() < 0);
             Thread.Sleep(100);
             Gfx.Frames(20);
-        }
-
-        // The phone's Back button: a new press of Escape for the top screen.
-        static void Back()
-        {
-            Gfx.Screens.GetScreens().Last().HandleInput(new GameTime(), new InputState { CurrentKeyboardState = new KeyboardState(Keys.Escape) });
         }
 
         [Fact]
@@ -74,7 +57,7 @@ namespace Bouncy.Tests
                 Assert.True(M.LoadGameData(out saved, out error), error);
                 Assert.True(saved.Rated && saved.Sound == !sound);
 
-                Answer("1", Back);
+                Answer("1", Gfx.Back);
                 Assert.Contains("[Quit Game]", output.ToString());
                 Assert.Equal("MainMenuScreen", Gfx.Names().Last());
             });
@@ -109,7 +92,7 @@ namespace Bouncy.Tests
                 Gfx.Tap(300, 640);
                 Assert.Contains("WebBrowserTask Uri=\"https://www.facebook.com/PixelBounceGame\"", output.ToString());
                 Assert.Contains("Version: " + typeof(BitGame).Assembly.GetName().Version + "\"", output.ToString());
-                Back();
+                Gfx.Back();
                 Gfx.Frames(100);
                 Assert.Equal("MainMenuScreen", Gfx.Names().Last());
             });

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Bouncy.Game;
 using Bouncy.Library;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using PridavexServer;
 using Xunit;
 
 namespace Bouncy.Tests
@@ -20,54 +16,29 @@ namespace Bouncy.Tests
     // port. Each test is a new game id: each new install is a first use (terms prompt).
     public class OnlineJobsTests : IDisposable
     {
-        const string Secret = "YOUR_PRIDAVEX_GAME_SECRET";
-        readonly string gameId = Guid.NewGuid().ToString("N");
-        readonly Server server;
+        readonly TestServer online = new TestServer("YOUR_PRIDAVEX_GAME_SECRET");
         readonly TextWriter stdout = Console.Out;
         readonly StringWriter shown = new StringWriter();
 
         public OnlineJobsTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Server.Start(port, Secret);
-            Environment.SetEnvironmentVariable("PRIDAVEX_SERVER_URL", "http://127.0.0.1:" + port + "/");
             Console.SetOut(shown);
         }
 
         public void Dispose()
         {
             Console.SetOut(stdout);
-            server.Stop();
-            NewInstall();
-        }
-
-        void NewInstall()
-        {
-            foreach (string file in Directory.GetFiles(Path.Combine(StorageProvider.Root, "Pridavex"), gameId + ".*"))
-                File.Delete(file);
+            online.Dispose();
         }
 
         string Shown { get { lock (Console.Out) return shown.ToString(); } }
 
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                Gfx.Frames(1);
-                Thread.Sleep(4);
-            }
-            Assert.True(done());
-        }
-
         // A new install whose player accepts the terms and scores, as at game over; gives its login.
         string Play(int score, uint mode)
         {
-            NewInstall();
+            online.NewInstall();
             Console.SetIn(new StringReader("1\n"));
-            PridavexHandler.Initialize("Pixel Bounce", gameId, Secret, "CVH", new Version(1, 0));
+            online.Initialize();
             return Submit(score, mode);
         }
 
@@ -77,7 +48,7 @@ namespace Bouncy.Tests
             PridavexHandler.UserScoreSubmitted submitted = result => done = result;
             PridavexHandler.OnScoreSubmittedResponse += submitted;
             PridavexHandler.SubmitScore(score, 0, mode);
-            Until(() => done);
+            Gfx.Until(() => done);
             PridavexHandler.OnScoreSubmittedResponse -= submitted;
             return BitGame.Username;
         }
@@ -133,19 +104,19 @@ namespace Bouncy.Tests
                 string me = Play(2, 1);
                 Submit(5, 0);
                 var board = Board();
-                Until(() => Rows(board).Count == 16);
+                Gfx.Until(() => Rows(board).Count == 16);
                 Assert.Equal("1 " + others[14] + " 25", Rows(board)[0]);
                 Assert.Equal("16 " + me + " 5", Rows(board)[15]);
 
                 Press(365, 90);
                 Assert.Equal("Loading...", Message(board));
-                Until(() => Rows(board).Count == 2);
+                Gfx.Until(() => Rows(board).Count == 2);
                 Assert.Equal(new[] { "1 " + arcade + " 7", "2 " + me + " 2" }, Rows(board));
 
                 Press(440, 140);
                 Assert.Equal("Loading...", Message(board));
                 Assert.Equal("All Time Best", ((TextControl)Controls(board)[4]).Text);
-                Until(() => Rows(board).Count == 2);
+                Gfx.Until(() => Rows(board).Count == 2);
                 Assert.Equal("", Message(board));
             });
         }
@@ -157,10 +128,10 @@ namespace Bouncy.Tests
             {
                 Play(4, 1);
                 var board = Board();
-                Until(() => Message(board) == "No score available");
-                server.Stop();
+                Gfx.Until(() => Message(board) == "No score available");
+                online.Server.Stop();
                 Gfx.Tap(365, 90);
-                Until(() => Message(board) == "    We are unable" + Environment.NewLine + "to load leaderboard");
+                Gfx.Until(() => Message(board) == "    We are unable" + Environment.NewLine + "to load leaderboard");
                 Assert.Empty(Rows(board));
             });
         }
@@ -173,7 +144,7 @@ namespace Bouncy.Tests
                 string other = Play(9, 0);
                 string me = Play(5, 0);
                 var board = Board();
-                Until(() => Rows(board).Count == 2);
+                Gfx.Until(() => Rows(board).Count == 2);
 
                 // Keyboard and message box answers, in the order the prompts come.
                 Console.SetIn(new StringReader("\n1\n" + other + "\n1\nAce\nace@example.org\n1\n"));
@@ -181,28 +152,28 @@ namespace Bouncy.Tests
                 var boxes = Controls((MenuScreen)Top()).OfType<Panel>().SelectMany(p => p.Children.OfType<Panel>().SelectMany(c => c.Children)).OfType<TextBox>().ToList();
                 Assert.Equal(new[] { me, "" }, boxes.Select(b => b.Text));
                 Gfx.Tap(240, 215);
-                Until(() => boxes[0].Text == "");
+                Gfx.Until(() => boxes[0].Text == "");
                 Gfx.Tap(240, 480);
-                Until(() => Shown.Contains("[No Information]"));
+                Gfx.Until(() => Shown.Contains("[No Information]"));
 
                 Gfx.Tap(240, 215);
-                Until(() => boxes[0].Text == other);
+                Gfx.Until(() => boxes[0].Text == other);
                 Gfx.Tap(240, 480);
-                Until(() => Shown.Contains("[Update Failed] We were unable to update your profile!" + Environment.NewLine + "The login \"" + other + "\" is already taken."));
+                Gfx.Until(() => Shown.Contains("[Update Failed] We were unable to update your profile!" + Environment.NewLine + "The login \"" + other + "\" is already taken."));
 
                 Gfx.Tap(240, 215);
                 Gfx.Tap(240, 365);
-                Until(() => boxes[1].Text == "ace@example.org");
+                Gfx.Until(() => boxes[1].Text == "ace@example.org");
                 Gfx.Tap(240, 480);
-                Until(() => Shown.Contains("[Update Successful]"));
-                Top().HandleInput(new GameTime(), new InputState { CurrentKeyboardState = new KeyboardState(Keys.Escape) });
-                Until(() => Rows(board).Count == 2);
+                Gfx.Until(() => Shown.Contains("[Update Successful]"));
+                Gfx.Back();
+                Gfx.Until(() => Rows(board).Count == 2);
                 Assert.Equal("2 Ace 5", Rows(board)[1]);
 
                 // Saved again from a new profile screen: one answer, not one per screen opened.
                 Gfx.Tap(240, 690);
                 Gfx.Tap(240, 480);
-                Until(() => Shown.Split("[Update Successful]").Length == 3);
+                Gfx.Until(() => Shown.Split("[Update Successful]").Length == 3);
                 Thread.Sleep(200);
                 Assert.Equal(3, Shown.Split("[Update Successful]").Length);
             });

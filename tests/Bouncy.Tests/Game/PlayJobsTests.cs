@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json;
 using System.Threading;
@@ -13,8 +11,6 @@ using Bouncy.Host;
 using Bouncy.Library;
 using Bouncy.ParticleEngine;
 using Microsoft.Phone.Shell;
-using Microsoft.Xna.Framework.Input;
-using PridavexServer;
 using Xunit;
 using AppContext = Bouncy.Game.AppContext;
 
@@ -24,22 +20,14 @@ namespace Bouncy.Tests
     // the saved best scores are put back afterwards.
     public class PlayJobsTests : IDisposable
     {
-        const string Secret = "YOUR_PRIDAVEX_GAME_SECRET";
-        readonly string gameId = Guid.NewGuid().ToString("N");
-        readonly Server server;
+        readonly TestServer online = new TestServer("YOUR_PRIDAVEX_GAME_SECRET");
         readonly StringWriter output = new StringWriter();
         readonly TextWriter stdout = Console.Out;
         readonly int[] best;
 
         public PlayJobsTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Server.Start(port, Secret);
-            Environment.SetEnvironmentVariable("PRIDAVEX_SERVER_URL", "http://127.0.0.1:" + port + "/");
-            PridavexHandler.Initialize("Pixel Bounce", gameId, Secret, "CVH", new Version(1, 0));
+            online.Initialize();
             best = Gfx.Run(() => new[] { AppContext.GameData.HiScore, AppContext.GameData.CamoHiScore });
             Console.SetOut(output);
         }
@@ -48,9 +36,7 @@ namespace Bouncy.Tests
         {
             Console.SetOut(stdout);
             Console.SetIn(new StringReader(""));
-            server.Stop();
-            foreach (string file in Directory.GetFiles(Path.Combine(StorageProvider.Root, "Pridavex"), gameId + ".*"))
-                File.Delete(file);
+            online.Dispose();
             Gfx.Run(() => { (AppContext.GameData.HiScore, AppContext.GameData.CamoHiScore) = (best[0], best[1]); AppContext.Save(); });
         }
 
@@ -90,15 +76,6 @@ namespace Bouncy.Tests
             c.RSpikes.ForEach(s => s.Hidden = true);
             game.RestoreData(c);
             Gfx.Frames(5);
-        }
-
-        static void Back()
-        {
-            var keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            keys.Add(Keys.Escape);
-            Gfx.Frames(1);
-            keys.Remove(Keys.Escape);
-            Gfx.Frames(3);
         }
 
         // The window losing or getting back the focus, as MonoGame reports it.
@@ -168,7 +145,7 @@ namespace Bouncy.Tests
             var game = Play(260);
             Gfx.Tap(240, 400);
             Gfx.Frames(10);
-            Back();
+            Gfx.Back();
             Assert.Equal("PauseScreen", Top);
             var paused = game.GeneratePlayCache().BitMe;
             Gfx.Frames(100);
@@ -179,7 +156,7 @@ namespace Bouncy.Tests
             Gfx.Frames(5);
             Assert.True(game.GeneratePlayCache().BitMe.X > paused.X);
 
-            Back();
+            Gfx.Back();
             Gfx.Tap(300, 390);
             Gfx.Frames(100);
             Assert.Equal(new[] { "BackgroundScreen", "MainMenuScreen" }, Gfx.Names());
@@ -214,7 +191,7 @@ namespace Bouncy.Tests
             Assert.False(AppContext.PlayData.ScoreSubmitted);
             Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("POST score"));
 
-            Back();
+            Gfx.Back();
             Gfx.Frames(100);
             Assert.Equal(new[] { "BackgroundScreen", "MainMenuScreen" }, Gfx.Names());
 

@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Bouncy.Game;
 using Bouncy.Host;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
@@ -104,6 +107,31 @@ namespace Bouncy.Tests
             Host.Touch(id, TouchLocationState.Pressed, new Vector2(x, y));
             Frames(1);
             Host.Touch(id, TouchLocationState.Released, new Vector2(x, y));
+            Frames(3);
+        }
+
+        /// <summary>
+        /// Runs frames until done, for at most 500 frames.
+        /// </summary>
+        public static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Frames(1);
+                Thread.Sleep(4);
+            }
+            Xunit.Assert.True(done());
+        }
+
+        /// <summary>
+        /// The phone's Back button: Escape held for one frame.
+        /// </summary>
+        public static void Back()
+        {
+            var keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            keys.Add(Keys.Escape);
+            Frames(1);
+            keys.Remove(Keys.Escape);
             Frames(3);
         }
 

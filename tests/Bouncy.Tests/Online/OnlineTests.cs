@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Bouncy.Library;
-using PridavexServer;
 using Xunit;
 
 namespace Bouncy.Tests.Online
@@ -23,39 +20,23 @@ namespace Bouncy.Tests.Online
     [Collection("Online")]
     public class OnlineTests : IDisposable
     {
-        const string Secret = "test secret";
-        readonly string gameId = Guid.NewGuid().ToString("N");
-        readonly Server server;
+        readonly TestServer online = new TestServer("test secret");
 
         public OnlineTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Server.Start(port, Secret);
-            Environment.SetEnvironmentVariable("PRIDAVEX_SERVER_URL", "http://127.0.0.1:" + port + "/");
             PridavexHandler.ScoreFormatter.MinorScoreType = MinorScoreFormat.None;
             PridavexHandler.ScoreFormatter.ScoreDataFormat = "{0:D}";
         }
 
         public void Dispose()
         {
-            server.Stop();
-            NewInstall();
-        }
-
-        // The saved session and terms answer of this game are gone, as after a new install.
-        void NewInstall()
-        {
-            foreach (string file in Directory.GetFiles(Path.Combine(StorageProvider.Root, "Pridavex"), gameId + ".*"))
-                File.Delete(file);
+            online.Dispose();
         }
 
         void Run(string answers)
         {
             Console.SetIn(new StringReader(answers));
-            PridavexHandler.Initialize("Pixel Bounce", gameId, Secret, "CVH", new Version(1, 0));
+            online.Initialize();
         }
 
         // Runs the queued events as the game loop does, until there is an answer.
@@ -141,7 +122,7 @@ namespace Bouncy.Tests.Online
         public void TwoPlayersScoresAreListedInRankOrder()
         {
             string first = Play(80);
-            NewInstall();
+            online.NewInstall();
             string second = Play(120);
             Assert.NotEqual(first, second);
             Assert.Equal(new[] { "1 " + second + " 120", "2 " + first + " 80" }, Load(() => PridavexHandler.LoadLeaderboard(0, false)).Rows);
@@ -153,7 +134,7 @@ namespace Bouncy.Tests.Online
         public void FindMeGivesThePlayersOwnRow()
         {
             Play(120);
-            NewInstall();
+            online.NewInstall();
             string me = Play(80);
             Assert.Equal(new[] { "2 " + me + " 80" }, Load(() => PridavexHandler.Leaderboard_FindMe(0, true)).Rows);
         }
@@ -169,7 +150,7 @@ namespace Bouncy.Tests.Online
             Assert.Equal("Ace", Login);
             Assert.Equal("ace@example.org", PridavexHandler.slClient.Session.User.Email);
 
-            NewInstall();
+            online.NewInstall();
             Run("1\n");
             Assert.Equal((false, "The login \"ace\" is already taken."), Update("ace", "b@example.org"));
             Assert.Equal((false, "\"b@\" is not a valid e-mail address."), Update("Bee", "b@"));
@@ -179,7 +160,7 @@ namespace Bouncy.Tests.Online
         [Fact]
         public void ServerDownGivesTheLoadFailedEvent()
         {
-            server.Stop();
+            online.Server.Stop();
             Run("1\n");
             Assert.False(Load(() => PridavexHandler.LoadLeaderboard(0, false)).Cancelled);
         }
