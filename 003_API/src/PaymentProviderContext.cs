@@ -3,7 +3,9 @@ global using Payload = PaymentProviderContext;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
+using System.Text.Json;
 
 /// <summary>
 /// A node of the JSON tree that requests and answers are made of. A node is either a value
@@ -122,79 +124,74 @@ internal sealed class PaymentProviderContext
     /// </summary>
     public string ToJson()
     {
-        StringBuilder text = new StringBuilder();
-        Write(text);
-        return text.ToString();
+        using (MemoryStream stream = new MemoryStream())
+        {
+            using (Utf8JsonWriter writer = new Utf8JsonWriter(stream))
+            {
+                Write(writer);
+            }
+            return Encoding.UTF8.GetString(stream.ToArray());
+        }
     }
 
-    private void Write(StringBuilder text)
+    private void Write(Utf8JsonWriter writer)
     {
         if (m_children == null)
         {
-            if (m_value == null || m_value is bool)
+            if (m_value == null)
             {
-                text.Append(m_value == null ? "null" : StringValue());
+                writer.WriteNullValue();
+            }
+            else if (m_value is bool)
+            {
+                writer.WriteBooleanValue((bool) m_value);
             }
             else if (m_value is string)
             {
-                WriteString(text, (string) m_value);
+                writer.WriteStringValue((string) m_value);
             }
             else
             {
-                text.Append(Convert.ToString(m_value, CultureInfo.InvariantCulture));
+                writer.WriteRawValue(Convert.ToString(m_value, CultureInfo.InvariantCulture));
             }
             return;
         }
         bool isObject = m_children.Exists(c => c.Key != null);
-        text.Append(isObject ? '{' : '[');
-        bool first = true;
+        if (isObject)
+        {
+            writer.WriteStartObject();
+        }
+        else
+        {
+            writer.WriteStartArray();
+        }
         foreach (KeyValuePair<string, Payload> child in m_children)
         {
-            if (isObject && child.Key == null)
-            {
-                continue;
-            }
-            if (!first)
-            {
-                text.Append(',');
-            }
-            first = false;
             if (isObject)
             {
-                WriteString(text, child.Key);
-                text.Append(':');
+                if (child.Key == null)
+                {
+                    continue;
+                }
+                writer.WritePropertyName(child.Key);
             }
             if (child.Value == null)
             {
-                text.Append("null");
+                writer.WriteNullValue();
             }
             else
             {
-                child.Value.Write(text);
+                child.Value.Write(writer);
             }
         }
-        text.Append(isObject ? '}' : ']');
-    }
-
-    private static void WriteString(StringBuilder text, string s)
-    {
-        text.Append('"');
-        foreach (char c in s)
+        if (isObject)
         {
-            if (c == '"' || c == '\\')
-            {
-                text.Append('\\').Append(c);
-            }
-            else if (c < ' ')
-            {
-                text.Append("\\u").Append(((int) c).ToString("x4"));
-            }
-            else
-            {
-                text.Append(c);
-            }
+            writer.WriteEndObject();
         }
-        text.Append('"');
+        else
+        {
+            writer.WriteEndArray();
+        }
     }
 
     /// <summary>
@@ -203,125 +200,48 @@ internal sealed class PaymentProviderContext
     /// </summary>
     public static Payload Parse(string json)
     {
-        int index = 0;
-        Payload node = ParseValue(json, ref index);
-        SkipSpace(json, ref index);
-        if (index != json.Length)
+        try
         {
-            throw new FormatException("Unexpected text after JSON value at " + index + ".");
+            using (JsonDocument document = JsonDocument.Parse(json))
+            {
+                return FromElement(document.RootElement);
+            }
         }
-        return node;
+        catch (JsonException exception)
+        {
+            throw new FormatException(exception.Message, exception);
+        }
     }
 
-    private static Payload ParseValue(string s, ref int i)
+    private static Payload FromElement(JsonElement element)
     {
-        SkipSpace(s, ref i);
-        if (i >= s.Length)
+        Payload node;
+        switch (element.ValueKind)
         {
-            throw new FormatException("Unexpected end of JSON.");
-        }
-        char c = s[i];
-        if (c == '{' || c == '[')
-        {
-            char end = c == '{' ? '}' : ']';
-            Payload node = new Payload();
-            i++;
-            SkipSpace(s, ref i);
-            if (i < s.Length && s[i] == end)
-            {
-                i++;
+            case JsonValueKind.Object:
+                node = new Payload();
+                foreach (JsonProperty property in element.EnumerateObject())
+                {
+                    node.Add(property.Name, FromElement(property.Value));
+                }
                 return node;
-            }
-            while (true)
-            {
-                string key = null;
-                if (c == '{')
+            case JsonValueKind.Array:
+                node = new Payload();
+                foreach (JsonElement item in element.EnumerateArray())
                 {
-                    SkipSpace(s, ref i);
-                    key = ParseString(s, ref i);
-                    SkipSpace(s, ref i);
-                    Expect(s, ref i, ':');
+                    node.Add(null, FromElement(item));
                 }
-                node.Add(key, ParseValue(s, ref i));
-                SkipSpace(s, ref i);
-                if (i < s.Length && s[i] == ',')
-                {
-                    i++;
-                    continue;
-                }
-                Expect(s, ref i, end);
                 return node;
-            }
+            case JsonValueKind.String:
+                return new Payload(element.GetString());
+            case JsonValueKind.Number:
+                long integer;
+                return element.TryGetInt64(out integer) ? new Payload(integer) : new Payload(element.GetDouble());
+            case JsonValueKind.True:
+            case JsonValueKind.False:
+                return new Payload(element.GetBoolean());
+            default:
+                return new Payload(null);
         }
-        if (c == '"')
-        {
-            return new Payload(ParseString(s, ref i));
-        }
-        foreach (string word in new string[] { "true", "false", "null" })
-        {
-            if (string.CompareOrdinal(s, i, word, 0, word.Length) == 0)
-            {
-                i += word.Length;
-                return new Payload(word == "null" ? null : (object) (word == "true"));
-            }
-        }
-        int start = i;
-        while (i < s.Length && "+-0123456789.eE".IndexOf(s[i]) >= 0)
-        {
-            i++;
-        }
-        string number = s.Substring(start, i - start);
-        long integer;
-        if (long.TryParse(number, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out integer))
-        {
-            return new Payload(integer);
-        }
-        return new Payload(double.Parse(number, NumberStyles.Float, CultureInfo.InvariantCulture));
-    }
-
-    private static string ParseString(string s, ref int i)
-    {
-        Expect(s, ref i, '"');
-        StringBuilder text = new StringBuilder();
-        while (i < s.Length && s[i] != '"')
-        {
-            char c = s[i++];
-            if (c == '\\')
-            {
-                c = s[i++];
-                switch (c)
-                {
-                    case 'n': c = '\n'; break;
-                    case 'r': c = '\r'; break;
-                    case 't': c = '\t'; break;
-                    case 'b': c = '\b'; break;
-                    case 'f': c = '\f'; break;
-                    case 'u':
-                        c = (char) int.Parse(s.Substring(i, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-                        i += 4;
-                        break;
-                }
-            }
-            text.Append(c);
-        }
-        Expect(s, ref i, '"');
-        return text.ToString();
-    }
-
-    private static void SkipSpace(string s, ref int i)
-    {
-        while (i < s.Length && char.IsWhiteSpace(s[i]))
-        {
-            i++;
-        }
-    }
-
-    private static void Expect(string s, ref int i, char c)
-    {
-        if (i >= s.Length || s[i] != c)
-        {
-            throw new FormatException("Expected '" + c + "' at " + i + ".");
-        }
-        i++;
     }
 }
