@@ -14,7 +14,7 @@ internal sealed partial class DecryptingStreamReader : StreamDecryptorBase
 				return null;
 			}
 			using (ICryptoTransform decryptor = algorithm.CreateDecryptor(key, key))
-			using (CryptoStream cryptoStream = new CryptoStream(stream, decryptor, CryptoStreamMode.Read))
+			using (CryptoStream cryptoStream = new CryptoStream(stream, decryptor, CryptoStreamMode.Read, true))
 			using (BinaryReader reader = new BinaryReader(cryptoStream))
 			{
 				return StreamDecryptorBase.ReadBytes(reader, length);
@@ -41,7 +41,7 @@ internal sealed partial class DecryptingStreamReader : StreamDecryptorBase
 				return null;
 			}
 			using (ICryptoTransform decryptor = algorithm.CreateDecryptor(key, key))
-			using (CryptoStream cryptoStream = new CryptoStream(stream, decryptor, CryptoStreamMode.Read))
+			using (CryptoStream cryptoStream = new CryptoStream(stream, decryptor, CryptoStreamMode.Read, true))
 			using (StreamReader reader = new StreamReader(cryptoStream, encoding))
 			{
 				return StreamDecryptorBase.ReadText(reader, length);

@@ -106,7 +106,7 @@ internal static partial class FormatCodeParser
 
             // Unknown data tags are recorded, and the rest of the tag is not parsed.
             default:
-                Log.WriteInfo("Unknown response data tag: " + tag[0] + ".");
+                Log.WriteInfo("Unknown response data tag: " + c + ".");
                 ops.Add(new UnknownTagAction(tag));
                 return;
         }

@@ -18,7 +18,7 @@ internal sealed partial class PaymentMethodFactory
 		{
 			throw new ArgumentNullException("state");
 		}
-		if (!state.ContainsValue(Consts.ConnectorFieldKey))
+		if (!state.ContainsKey(Consts.ConnectorFieldKey))
 		{
 			throw new InvalidOperationException("Missing Field 'Key' .");
 		}

@@ -66,7 +66,7 @@ internal sealed partial class PropertyListReader : PropertyListContainer
 						{
 							throw new FormatException(StringResources.Get(268379556));
 						}
-						if (reader.Read())
+						if (reader.IsEmptyElement || reader.Read())
 						{
 							key = reader.Value;
 						}
@@ -128,7 +128,7 @@ internal sealed partial class PropertyListReader : PropertyListContainer
 					else if (name == StringResources.Get(268379205))
 					{
 						RequireKey(containers, key, 268379254);
-						if (reader.Read())
+						if (reader.IsEmptyElement || reader.Read())
 						{
 							Top(containers).Add(key, reader.Value);
 						}
@@ -187,7 +187,7 @@ internal sealed partial class PropertyListReader : PropertyListContainer
 					else if (name == StringResources.Get(268380442))
 					{
 						RequireKey(containers, key, 268380076);
-						if (reader.Read())
+						if (reader.IsEmptyElement || reader.Read())
 						{
 							Top(containers).Add(key, Convert.FromBase64String(reader.Value));
 						}

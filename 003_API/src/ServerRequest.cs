@@ -155,8 +155,9 @@ internal abstract partial class ServerRequest : ServiceOperation, IOperation
 			}
 
 			Log.WriteInfo(string.Concat(StringResources.Get(268386424), Name, string.Concat(StringResources.Get(268386460), reason != null ? reason.ToString() : StringResources.Get(268397598), StringResources.Get(268379373))));
+			bool executing = State == ActionState.Executing;
 			SetState(ActionState.Cancelling);
-			if (State == ActionState.Executing)
+			if (executing)
 			{
 				LockProvider.Cancel();
 			}

@@ -109,5 +109,16 @@ namespace Bouncy.Tests.Sdk
             Assert.Equal(ActionState.Executing, query.State);
             Assert.Equal(1, processor.Sent);
         }
+
+        [Fact]
+        public void CancellingASentRequestAbortsItsExchange()
+        {
+            CountingProcessor processor = new CountingProcessor();
+            BuddiesLoader query = new BuddiesLoader(TestGame, Me, "bob", processor);
+            query.Start(null);
+            query.Cancel2(new Pridavex.CoreSocial.API.PridavexError(GsNetworkingError.RequestIsCancelled, Pridavex.CoreSocial.API.StatusCode.RequestCancelled));
+            Assert.Equal(1, processor.Cancelled);
+            Assert.Equal(ActionState.FinishedWithCancel, query.State);
+        }
     }
 }

@@ -5,13 +5,14 @@ namespace Bouncy.Tests.Sdk
 {
     using Game = Pridavex.CoreSocial.API.Model.Game;
 
-    // Test doubles: a processor that only counts what it is asked to send, and a license guard.
+    // Test doubles: a processor that only counts what it is asked to send and cancel, and a license guard.
     internal sealed class CountingProcessor : ILockProvider
     {
         public int Sent;
+        public int Cancelled;
         public Session Session { get { return null; } }
         public void Send(ServerRequest request) { Sent++; }
-        public void Cancel() { }
+        public void Cancel() { Cancelled++; }
     }
 
     internal sealed class TestGuard : ILicenseGuard

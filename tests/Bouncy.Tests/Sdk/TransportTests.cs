@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -65,6 +66,17 @@ namespace Bouncy.Tests.Sdk
                 Assert.Equal(json, received);
                 Assert.Equal("game", header);
                 Assert.Equal("\u00e9t\u00e9 \"quoted\"", PaymentProviderContext.Parse(received).GetValue("data").GetValue("text").StringValue());
+            }
+        }
+
+        [Fact]
+        public void AnAnswerThatIsNotEncryptedIsReadAsItIs()
+        {
+            DecryptingStreamReader reader = new DecryptingStreamReader("http://127.0.0.1:9/", null, Key);
+            MethodInfo read = typeof(DecryptingStreamReader).GetMethod("ReadDecryptedText", BindingFlags.Instance | BindingFlags.NonPublic);
+            using (MemoryStream plain = new MemoryStream(Encoding.UTF8.GetBytes("{\"resource\":\"scores\"}")))
+            {
+                Assert.Equal("{\"resource\":\"scores\"}", read.Invoke(reader, new object[] { plain, -1L, Encoding.UTF8 }));
             }
         }
 
