@@ -136,7 +136,7 @@ namespace Bouncy.Library
             }
 
             // Is enough time elapsed between frames to draw a new frame?
-            if (msCount >= msPerFrame)
+            if (isPlaying && !isPaused && msCount >= msPerFrame)
             {
                 /* ok, time to draw a new frame. 
                  * Reset accumulated ms count (which we can do because we now know at

@@ -37,7 +37,7 @@ namespace Bouncy.ParticleEngine
     }
 
     /// <summary>
-    /// Particles are pooled. Initialize resets motion, lifetime, scale and rotation for each reuse.
+    /// Particles are pooled. Initialize resets motion, lifetime, scale, rotation and opacity for each reuse.
     /// </summary>
     public class Particle
     {
@@ -147,6 +147,7 @@ namespace Bouncy.ParticleEngine
             Lifetime = lifetime;
             Scale = scale;
             RotationSpeed = rotationSpeed;
+            Opacity = 1.0f;
 
             TimeSinceStart = 0.0f;
             // A random starting angle keeps particles from the same burst from lining up.
@@ -414,8 +415,8 @@ namespace Bouncy.ParticleEngine
         }
 
         /// <summary>
-        /// Every particle moves, active or not. X wraps into the screen width, but only once, so a
-        /// shift larger than the width can leave a particle outside it.
+        /// Every particle moves, active or not. With sidesTransfer, X wraps into the screen width, but
+        /// only once, so a shift larger than the width can leave a particle outside it.
         /// </summary>
         public void MoveParticles(Vector2 velocity,bool sidesTransfer, int screenWidth)
         {
@@ -423,11 +424,11 @@ namespace Bouncy.ParticleEngine
             {
                 p.Position += velocity;
 
-                if (p.Position.X > screenWidth)
+                if (sidesTransfer && p.Position.X > screenWidth)
                 {
                     p.Position.X -= screenWidth;
                 }
-                else if (p.Position.X < 0)
+                else if (sidesTransfer && p.Position.X < 0)
                 {
                     p.Position.X += screenWidth;
                 }
@@ -510,7 +511,7 @@ namespace Bouncy.ParticleEngine
                     if (p.Active)
                     {
                         //can do this too in the initialize, doing it here means its delayed.
-                        p.Acceleration += (settings.Gravity * elapsedTime);
+                        p.Velocity += (settings.Gravity * elapsedTime);
 
                         // Arrow tips spin at their own rotation speed with the default scale and
                         // opacity rates. Other effects use the shared rates from settings.
@@ -575,7 +576,7 @@ namespace Bouncy.ParticleEngine
                             drawColor.W = p.Opacity;
                             color = new Color(drawColor);
 
-                            color = Color.White * alpha;
+                            color = color * alpha;
 
                             drawScale = p.Scale;
                         }                                            

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bouncy.Library;
+using Bouncy.ParticleEngine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -107,6 +108,37 @@ namespace Bouncy.Tests
             sprite.Update(Step(100));
             Assert.Equal(3, sprite.Frame);
         }
+    }
+
+    public class ParticleTests
+    {
+        [Fact]
+        public void ParticlesAreDrawnInTheColourOfTheirSettings() => Gfx.Run(() =>
+        {
+            var boom = new ParticleSystem(Gfx.Game, "Particles/BitExplosion");
+            boom.Initialize();
+            Vector4 colour = boom.ParticleSettings.Color;
+            boom.ParticleSettings.Color = new Vector4(1, 0, 0, 1);
+            var target = new RenderTarget2D(Gfx.Game.GraphicsDevice, 128, 128);
+            try
+            {
+                boom.AddParticles(new Vector2(64, 64), Vector2.Zero);
+                boom.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.05)));
+                Gfx.Game.GraphicsDevice.SetRenderTarget(target);
+                Gfx.Game.GraphicsDevice.Clear(Color.Black);
+                boom.Draw(new GameTime());
+                Gfx.Game.GraphicsDevice.SetRenderTarget(null);
+                var pixels = new Color[128 * 128];
+                target.GetData(pixels);
+                Assert.Contains(pixels, p => p.R > 0);
+                Assert.All(pixels, p => Assert.Equal(0, p.G + p.B));
+            }
+            finally
+            {
+                boom.ParticleSettings.Color = colour;
+                target.Dispose();
+            }
+        });
     }
 
     public class UtilityTests
