@@ -296,6 +296,7 @@ namespace Bouncy.Game
         {
             content.Unload();
             AppContext.PlayData.OnScoreChanged -= Game_OnScoreChanged;
+            ScreenManager.Game.Components.Remove(bitExplosion);
 
             // Drops the snapshot so a later GameplayScreen does not restore a finished session.
             if (PhoneApplicationService.Current.State.ContainsKey("AutoSave"))
@@ -682,10 +683,9 @@ namespace Bouncy.Game
         {
             if (AppContext.GameData.Sound) { SoundManager.PlaySound("sfx_point");  }
             scoreText.Text = AppContext.PlayData.Score.ToString();
-            // Recenters the text because its width changes with the digit count. The Y here, 90,
-            // differs from the initial 60.
+            // Recenters the text because its width changes with the digit count, at the initial Y.
             float x = (ScreenManager.GraphicsDevice.Viewport.Width - Fonts.HudFont.MeasureString(scoreText.Text).X) * 0.5f;
-            scoreText.Position = new Vector2(x, 90.0f);
+            scoreText.Position = new Vector2(x, 60.0f);
         }
 
         /// <summary>

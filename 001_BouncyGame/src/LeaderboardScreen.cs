@@ -98,8 +98,7 @@ namespace Bouncy.Game
 
                 scoreMode = GameMode.Classic;
 
-                // These handlers are never detached, so the handler keeps a reference to this
-                // screen after it closes.
+                // Unload detaches these handlers, so a closed screen gets no more responses.
                 PridavexHandler.OnScoresLoadSuccessResponse += new PridavexHandler.ScoresLoadSuccess(PridavexHandler_OnScoresLoadSuccessResponse);
                 PridavexHandler.OnScoresLoadFailResponse += new PridavexHandler.ScoresLoadFailed(PridavexHandler_OnScoresLoadFailResponse);
                 LoadScores(checkbox24hr.BooleanState);
@@ -177,6 +176,8 @@ namespace Bouncy.Game
         public override void Unload()
         {
             content.Unload();
+            PridavexHandler.OnScoresLoadSuccessResponse -= PridavexHandler_OnScoresLoadSuccessResponse;
+            PridavexHandler.OnScoresLoadFailResponse -= PridavexHandler_OnScoresLoadFailResponse;
         }
 
         #region Handle Input
@@ -277,11 +278,10 @@ namespace Bouncy.Game
 
         void profileScreen_ReloadScores(object sender, EventArgs e)
         {
-            // No findMe here, so after a profile change the player's own row is not requested
-            // again.
             lastPositionY = panelLeaderboardItems.Position.Y;
             (MenuControls[5] as Panel).Children.Clear();
             LoadScores(Is24hr);
+            findMe = true;
         }
     }
 }

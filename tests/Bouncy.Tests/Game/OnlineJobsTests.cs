@@ -133,6 +133,13 @@ namespace Bouncy.Tests
                 Gfx.Tap(365, 90);
                 Gfx.Until(() => Message(board) == "    We are unable" + Environment.NewLine + "to load leaderboard");
                 Assert.Empty(Rows(board));
+
+                // A closed leaderboard no longer gets the score answers.
+                Gfx.Back();
+                Gfx.Until(() => !Gfx.Screens.GetScreens().Contains(board));
+                Assert.DoesNotContain(board, new[] { "OnScoresLoadSuccessResponse", "OnScoresLoadFailResponse" }
+                    .Select(name => (Delegate)typeof(PridavexHandler).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                    .Where(listeners => listeners != null).SelectMany(listeners => listeners.GetInvocationList()).Select(d => d.Target));
             });
         }
 
