@@ -137,9 +137,7 @@ namespace Bouncy.Tests
                 // A closed leaderboard no longer gets the score answers.
                 Gfx.Back();
                 Gfx.Until(() => !Gfx.Screens.GetScreens().Contains(board));
-                Assert.DoesNotContain(board, new[] { "OnScoresLoadSuccessResponse", "OnScoresLoadFailResponse" }
-                    .Select(name => (Delegate)typeof(PridavexHandler).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
-                    .Where(listeners => listeners != null).SelectMany(listeners => listeners.GetInvocationList()).Select(d => d.Target));
+                Assert.DoesNotContain(board, Gfx.Listeners(typeof(PridavexHandler), "OnScoresLoadSuccessResponse", "OnScoresLoadFailResponse"));
             });
         }
 

@@ -182,7 +182,7 @@ namespace Bouncy.Tests
             Gfx.Tap(120, 460);
             Gfx.Frames(100);
             Assert.NotSame(game, Gfx.Screens.GetScreens().OfType<GameplayScreen>().Single());
-            Assert.DoesNotContain(game, ((Delegate)typeof(AppContext.PlayData).GetField("OnScoreChanged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetInvocationList().Select(d => d.Target));
+            Assert.DoesNotContain(game, Gfx.Listeners(typeof(AppContext.PlayData), "OnScoreChanged"));
             Assert.Equal((GameStatus.READY, GameMode.CLASSIC), (Status, AppContext.GameMode));
             Gfx.Tap(240, 400);
             Gfx.Frames(400);

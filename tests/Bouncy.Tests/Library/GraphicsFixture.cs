@@ -90,6 +90,15 @@ namespace Bouncy.Tests
             return Run(() => new Texture2D(Game.GraphicsDevice, width, height));
         }
 
+        /// <summary>
+        /// The objects that the named static events of a type still call.
+        /// </summary>
+        public static IEnumerable<object> Listeners(Type type, params string[] events)
+        {
+            return events.Select(name => (Delegate)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                .Where(listeners => listeners != null).SelectMany(listeners => listeners.GetInvocationList()).Select(d => d.Target);
+        }
+
         public static string[] Names()
         {
             return Screens.GetScreens().Select(s => s.GetType().Name).ToArray();
