@@ -61,12 +61,12 @@ namespace Bouncy.Game
 		}
 		public static void Load()
 		{
-			GameData GameData;
-			string errorMessage = null;
-			if (M.LoadGameData(out GameData, out errorMessage))
+			GameData loadedData;
+			string errorMessage;
+			if (GameDataStorage.LoadGameData(out loadedData, out errorMessage))
 			{
-				AppContext.GameData = GameData;
-				AppContext.GameData.IsLegacy = Utility.LegacyCheck(GameData);
+				AppContext.GameData = loadedData;
+				AppContext.GameData.IsLegacy = Utility.LegacyCheck(loadedData);
 			}
 			else
 			{
@@ -80,8 +80,8 @@ namespace Bouncy.Game
 		}
 		public static void Save()
 		{
-			string errorMessage = string.Empty;
-			if (!M.SaveGameData(AppContext.GameData, out errorMessage))
+			string errorMessage;
+			if (!GameDataStorage.SaveGameData(AppContext.GameData, out errorMessage))
 			{
 				if (errorMessage.Contains("StackTrace"))
 				{
@@ -98,16 +98,13 @@ namespace Bouncy.Game
 
 			try
 			{
-				uint mode = 0;
 				// Basic goes to leaderboard mode 0 and every other mode to 1, matching the switch
 				// below, where all non-Basic modes share CamoHiScore.
-				mode = (uint)(gameMode == GameMode.Basic ? 0 : 1u);
+				uint mode = gameMode == GameMode.Basic ? 0 : 1u;
 
-				int score1 = score;
-				double score2 = (double)score;
 				PridavexHandler.SubmitScore(
-					 score1,
-					 score2,
+					 score,
+					 score,
 					 mode);
 
 				switch (gameMode)

@@ -34,10 +34,10 @@ namespace Bouncy.Engine
         /// <summary>
         /// The sprite sheet holds two frames (idle, playing); the body is the size of bodyTexture.
         /// </summary>
-        public Hero(Texture2D sprite, Texture2D bodyTexture, Vector2 position)
+        public Hero(Texture2D spriteSheet, Texture2D bodyTexture, Vector2 position)
         {
             size = new Vector2(bodyTexture.Width, bodyTexture.Height);
-            this.sprite = new Sprite(sprite, position + size / 2f, 2, 2, 1, 1f);
+            this.sprite = new Sprite(spriteSheet, position + size / 2f, 2, 2, 1, 1f);
         }
 
         public PlayerBit Bit

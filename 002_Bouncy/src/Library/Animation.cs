@@ -40,7 +40,7 @@ namespace Bouncy.Library
         }
 
 
-        public void ToggleFaceDirectiion()
+        public void ToggleFaceDirection()
         {
             if (faceDirection == FaceDirection.Left)
             {
@@ -208,7 +208,7 @@ namespace Bouncy.Library
                         // The facing flips and the animation stops, so the next Play runs the same
                         // frames facing the other way.
                         case AnimationType.OnceThenFlip:
-                            ToggleFaceDirectiion();
+                            ToggleFaceDirection();
                             Reset();
                             break;
                     }

@@ -56,7 +56,7 @@ namespace Bouncy.Library
                 string text = string.Format(ScoreDataFormat, (long)score.Result);
                 if (MinorScoreType == MinorScoreFormat.None)
                     return text;
-                object minor = MinorScoreType == MinorScoreFormat.Time ? (object)TimeSpan.FromSeconds(score.MinorResult) : (long)score.MinorResult;
+                object minor = MinorScoreType == MinorScoreFormat.Time ? TimeSpan.FromSeconds(score.MinorResult) : (long)score.MinorResult;
                 return text + " " + string.Format(MinorScoreDataFormat, minor);
             }
         }

@@ -15,10 +15,10 @@ namespace Bouncy.Library
     /// </summary>
     public class Sprite : SpriteBase
     {
-        List<Animation> aniMation;
+        List<Animation> animations;
         Color spriteColor;
         int currentAnimation;
-        Vector2 v2Position;
+        Vector2 position;
         float rotation;
         Vector2 scale;
 
@@ -40,10 +40,10 @@ namespace Bouncy.Library
 
         public Vector2 Position
         {
-            get { return v2Position; }
+            get { return position; }
             // Setting Position raises BoundsChanged, as Move does. Rotate and SetScale do not
             // raise it.
-            set { v2Position = value; OnBoundsChanged(); }
+            set { position = value; OnBoundsChanged(); }
         }
 
         public event EventHandler BoundsChanged;
@@ -54,12 +54,12 @@ namespace Bouncy.Library
         /// </summary>
         public Sprite(ref Texture2D spriteTexture, Vector2 startposition, int tFrames, float alpha)
         {
-            aniMation = new List<Animation>();
+            animations = new List<Animation>();
 
             spriteColor = Color.White;
             currentAnimation = -1;
             scale = Vector2.One;
-            v2Position = startposition;
+            position = startposition;
             texSprite = spriteTexture;
 
             //assignning origin here might be risky
@@ -76,12 +76,12 @@ namespace Bouncy.Library
         /// </summary>
         public Sprite(Texture2D spriteTexture, Vector2 startposition, int tFrames, int col, int row, float alpha)
         {
-            aniMation = new List<Animation>();
+            animations = new List<Animation>();
 
             spriteColor = Color.White;
             currentAnimation = -1;
             scale = Vector2.One;
-            v2Position = startposition;
+            position = startposition;
             texSprite = spriteTexture;
 
             origin = new Vector2(texSprite.Width / 2f, texSprite.Height / 2f);
@@ -94,12 +94,12 @@ namespace Bouncy.Library
 
         public void AddAnimation(Animation newAnimation)
         {
-            aniMation.Add(newAnimation);
+            animations.Add(newAnimation);
         }
 
-        public bool Collides(Sprite spr)
+        public bool Collides(Sprite other)
         {
-            Rectangle r = spr.BoundingRectangle;
+            Rectangle r = other.BoundingRectangle;
             if (r.Intersects(BoundingRectangle))
             {
                 return true;
@@ -118,16 +118,15 @@ namespace Bouncy.Library
         {
             double a = Math.Pow(x2 - x1, 2);
             double b = Math.Pow(y2 - y1, 2);
-            double distance = a + b;
-            return (float)Math.Sqrt(distance);
+            return (float)Math.Sqrt(a + b);
 
         }
 
         public void FlipAnimations()
         {
-            foreach (var a in aniMation)
+            foreach (var a in animations)
             {
-                a.ToggleFaceDirectiion();
+                a.ToggleFaceDirection();
             }
         }
 
@@ -139,9 +138,9 @@ namespace Bouncy.Library
         {
             get
             {
-                int left = (int)(v2Position.X - texSprite.Width / frameColumns / 2f);
+                int left = (int)(position.X - texSprite.Width / frameColumns / 2f);
 
-                int top = (int)(v2Position.Y - texSprite.Height / frameRows / 2f);
+                int top = (int)(position.Y - texSprite.Height / frameRows / 2f);
 
                 return new Rectangle(left, top, texSprite.Width / frameColumns, texSprite.Height / frameRows);
             }
@@ -149,7 +148,7 @@ namespace Bouncy.Library
 
         public void Move(Vector2 speed)
         {
-            v2Position += speed;
+            position += speed;
             OnBoundsChanged();
         }
 
@@ -182,8 +181,8 @@ namespace Bouncy.Library
         public void SetCurrentAnimation(int animationIndex)
         {
             currentAnimation = animationIndex;
-            aniMation[currentAnimation].Reset();
-            aniMation[currentAnimation].Play();
+            animations[currentAnimation].Reset();
+            animations[currentAnimation].Play();
 
         }
 
@@ -193,15 +192,15 @@ namespace Bouncy.Library
             // and Draw falls back to the unflipped frame path.
             currentAnimation = -1;
             //this list has this many elements
-            for (int i = 0; i < aniMation.Count; i++)
+            for (int i = 0; i < animations.Count; i++)
             {
-                if (aniMation[i].Name == animationName)
+                if (animations[i].Name == animationName)
                 {
                     currentAnimation = i;
                     //start animation from beginning
-                    aniMation[currentAnimation].Reset();
+                    animations[currentAnimation].Reset();
                     //activate animation
-                    aniMation[currentAnimation].Play();
+                    animations[currentAnimation].Play();
                     return;
                 }
             }
@@ -221,16 +220,16 @@ namespace Bouncy.Library
         {
             // frame is copied before the animation advances, so the drawn cell trails the
             // animation by one update.
-            if (currentAnimation > -1 && aniMation.Count - 1 >= currentAnimation)
+            if (currentAnimation > -1 && animations.Count - 1 >= currentAnimation)
             {
-                if (aniMation[currentAnimation].IsPlaying)
+                if (animations[currentAnimation].IsPlaying)
                 {
-                    int currentFrame = aniMation[currentAnimation].CurrentFrame;
+                    int currentFrame = animations[currentAnimation].CurrentFrame;
                     if (currentFrame != frame)
                     {
                         frame = currentFrame;
                     }
-                    aniMation[currentAnimation].Update(gameTime.ElapsedGameTime.Milliseconds);
+                    animations[currentAnimation].Update(gameTime.ElapsedGameTime.Milliseconds);
                 }
                 else
                 {
@@ -250,7 +249,7 @@ namespace Bouncy.Library
 
                     // An animation that is not looking left draws the cell mirrored, so the sheet
                     // art is treated as facing left.
-                    if (!aniMation[currentAnimation].IsLookingLeft)
+                    if (!animations[currentAnimation].IsLookingLeft)
                     {
                         se = SpriteEffects.FlipHorizontally;
                     }
@@ -265,7 +264,7 @@ namespace Bouncy.Library
                         // The origin is the cell centre, so Position marks the sprite's centre,
                         // matching BoundingRectangle.
                         spriteBatch.Draw(texSprite, new Rectangle
-                            ((int)v2Position.X, (int)v2Position.Y, texSprite.Width / frameColumns, texSprite.Height / frameRows),
+                            ((int)position.X, (int)position.Y, texSprite.Width / frameColumns, texSprite.Height / frameRows),
                             new Rectangle(FrameOffsetX(frame), FrameOffsetY(frame), texSprite.Width / frameColumns, texSprite.Height / frameRows)
                             , spriteColor * alpha, Rotation
                             , new Vector2(texSprite.Width / frameColumns / 2f, texSprite.Height / frameRows / 2f),
@@ -280,7 +279,7 @@ namespace Bouncy.Library
             if (enabled)
             {
                 spriteBatch.Draw(texSprite, new Rectangle
-                    ((int)v2Position.X, (int)v2Position.Y, texSprite.Width / frameColumns, texSprite.Height / frameRows),
+                    ((int)position.X, (int)position.Y, texSprite.Width / frameColumns, texSprite.Height / frameRows),
                     new Rectangle(FrameOffsetX(frame), FrameOffsetY(frame), texSprite.Width / frameColumns, texSprite.Height / frameRows)
                     , spriteColor * alpha, Rotation
                     , new Vector2(texSprite.Width / frameColumns / 2f, texSprite.Height / frameRows / 2f),
@@ -297,7 +296,7 @@ namespace Bouncy.Library
             if (enabled)
             {
                 spriteBatch.Draw(texSprite, new Rectangle
-                    ((int)v2Position.X, (int)v2Position.Y, (int)(scaleVector.X * texSprite.Width / frameColumns), (int)(scaleVector.Y * texSprite.Height / frameRows)),
+                    ((int)position.X, (int)position.Y, (int)(scaleVector.X * texSprite.Width / frameColumns), (int)(scaleVector.Y * texSprite.Height / frameRows)),
                     new Rectangle(FrameOffsetX(frame), FrameOffsetY(frame), texSprite.Width / frameColumns, texSprite.Height / frameRows)
                     , spriteColor * alpha, Rotation
                     , new Vector2(texSprite.Width / frameColumns / 2f, texSprite.Height / frameRows / 2f),

@@ -298,12 +298,12 @@ namespace Bouncy.ParticleEngine
         public void AddParticles(Vector2 where, Vector2 velocity)
         {
             //get particle count from the settings
-            int num = ParticleMath.Random.Next(settings.ParticleCountMinimum, settings.ParticleCountMaximum);
+            int particleCount = ParticleMath.Random.Next(settings.ParticleCountMinimum, settings.ParticleCountMaximum);
 
             //create particle objects and transfer to queue
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < particleCount; i++)
             {
-                // num follows Random.Next, so the maximum is excluded: 5 and 8 emit 5 to 7, equal
+                // particleCount follows Random.Next, so the maximum is excluded: 5 and 8 emit 5 to 7, equal
                 // bounds emit exactly that many, and a maximum below the minimum throws. When the
                 // pool is empty it grows by ten, and those particles stay in the list for good.
                 if (freeParticles.Count == 0)

@@ -54,7 +54,7 @@ namespace Bouncy.Tests
                 Assert.EndsWith("MarketplaceReviewTask\n", output.ToString());
                 GameData saved;
                 string error;
-                Assert.True(M.LoadGameData(out saved, out error), error);
+                Assert.True(GameDataStorage.LoadGameData(out saved, out error), error);
                 Assert.True(saved.Rated && saved.Sound == !sound);
 
                 Answer("1", Gfx.Back);

@@ -172,7 +172,7 @@ namespace Bouncy.Tests
             Gfx.Frames(400);
             Assert.Equal("GameOverScreen", Top);
             WaitSubmitted();
-            M.LoadGameData(out GameData saved, out _);
+            GameDataStorage.LoadGameData(out GameData saved, out _);
             Assert.Equal((Math.Max(best[0], 1), best[1]), (saved.HiScore, saved.CamoHiScore));
 
             Gfx.Tap(360, 460);

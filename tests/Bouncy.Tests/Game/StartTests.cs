@@ -39,7 +39,7 @@ namespace Bouncy.Tests
 
                 GameData saved;
                 string error;
-                Assert.True(M.LoadGameData(out saved, out error), error);
+                Assert.True(GameDataStorage.LoadGameData(out saved, out error), error);
                 Assert.Equal(!sound, saved.Sound);
             });
         }

@@ -16,14 +16,14 @@ namespace Bouncy.Library
         /// One generator serves both RandomNext and Shuffle. A new Random made for each call could
         /// repeat the same sequence when calls fall within the same clock tick.
         /// </summary>
-        static readonly Random gz = new Random();
+        static readonly Random random = new Random();
         public static int RandomNext(
             int min,
             int max)
         {
             // The max is exclusive, so RandomNext(0, 3) returns 0, 1 or 2. Equal bounds return
             // min, and a min above max throws.
-            return gz.Next(
+            return random.Next(
                 min, max);
         }
 
@@ -42,7 +42,7 @@ namespace Bouncy.Library
                 // k ranges over 0..i inclusive, so an element may stay where it is, and every
                 // ordering is equally likely. With three items, 3 choices then 2 choices give 6
                 // equal outcomes.
-                int k = gz.Next(
+                int k = random.Next(
                     0, i + 1);
 
                 T temp = ret[i];
@@ -119,7 +119,7 @@ namespace Bouncy.Library
 
         public static GameData UpgradeGameData(this LegacyGameData oldGameData)
         {            
-            var gameData = new GameData()
+            return new GameData()
             {
                 Sound = oldGameData.Sound
                 , Rated = oldGameData.Rated
@@ -129,7 +129,6 @@ namespace Bouncy.Library
                 , RatePrompt = oldGameData.RatePrompt
                 , IsLegacy = true
             };
-            return gameData;
         }
 
         /// <summary>
@@ -142,11 +141,10 @@ namespace Bouncy.Library
             // A null save is reported as not legacy.
             if (gameData == null) return false;
 
-            var apr302014 = new DateTime(2014, 4, 29, 8, 05, 0);
-            var date = gameData.LastDateActive;
+            var legacyCutoff = new DateTime(2014, 4, 29, 8, 05, 0);
             // Only a save last active strictly before the cutoff counts as legacy. One stamped
             // exactly at the cutoff does not.
-            return date < apr302014;
+            return gameData.LastDateActive < legacyCutoff;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Bouncy.Library
     /// Keeps GameData as XML in the user's isolated storage. A save whose root element is
     /// LegacyGameData is read in that form and upgraded.
     /// </summary>
-    public static class M
+    public static class GameDataStorage
     {
         const string FileName = "GameData.xml";
 
