@@ -28,7 +28,7 @@ namespace Bouncy.Game
         /// panel is added to MenuControls.
         /// </summary>
         private Panel header;
-        private Panel panel;
+        private Panel footer;
 
         #endregion
 
@@ -174,16 +174,16 @@ namespace Bouncy.Game
                 MenuControls.Add(txtThanksSub);
 
                 // Footer items
-                panel = new Panel(
+                footer = new Panel(
                     new Vector2(0, Utility.ViewportHeight),
                     new Vector2(0, Utility.ViewportHeight - 200),
                     new Vector2(Utility.ViewportWidth, 80)
                     );
                 // The footer starts at the bottom edge, just off-screen, and rises until it sits
                 // 200 above that edge.
-                panel.TransitionDirection = TransitionDirection.Down;
-                panel.TransitionDelayTimer = 0.2f;
-                panel.TransitionOn = true;
+                footer.TransitionDirection = TransitionDirection.Down;
+                footer.TransitionDelayTimer = 0.2f;
+                footer.TransitionOn = true;
 
                 // With a 480-wide viewport the first button sits at x = 140, and the second, 120
                 // to its right, at 260.
@@ -191,22 +191,22 @@ namespace Bouncy.Game
 
                 var btn = new ImageButtonControl(
                     content.Load<Texture2D>(@"Buttons\Facebook"),
-                    new Vector2(x, panel.Position.Y));
+                    new Vector2(x, footer.Position.Y));
                 btn.Touch += new EventHandler<EventArgs>(facebookButtonTouch);
 
-                panel.AddChild(btn);
+                footer.AddChild(btn);
 
                 x = (Utility.ViewportWidth - 200) * 0.5f + 120;
                 btn = new ImageButtonControl(
                     content.Load<Texture2D>(@"Buttons\EMail"),
-                    new Vector2(x, panel.Position.Y));
+                    new Vector2(x, footer.Position.Y));
                 btn.Touch += new EventHandler<EventArgs>(emailButtonTouch);
 
-                panel.AddChild(btn);
+                footer.AddChild(btn);
 
-                panel.Alpha = TransitionAlpha;
+                footer.Alpha = TransitionAlpha;
 
-                MenuControls.Add(panel);
+                MenuControls.Add(footer);
             }
         }
 
@@ -298,8 +298,8 @@ namespace Bouncy.Game
             header.ReverseTransition = true;
             header.TransitionOn = true;
 
-            panel.ReverseTransition = true;
-            panel.TransitionOn = true;
+            footer.ReverseTransition = true;
+            footer.TransitionOn = true;
         }
 
         #endregion

@@ -87,18 +87,18 @@ namespace Bouncy.Game
 				title = new TextControl(Fonts.TitleFont, new Vector2(x, title.Position.Y + 80), Color.White, "HI-SCORE");
 				scorePanel.AddChild(title);
 
-				string s;
+				string hiScoreText;
 
 				// Camouflage mode keeps its own best score, so the best score shown matches the
 				// mode just played.
 				if (AppContext.GameMode == GameMode.Camouflage)
-					s = AppContext.GameData.CamoHiScore.ToString();
+					hiScoreText = AppContext.GameData.CamoHiScore.ToString();
 				else
-					s = AppContext.GameData.HiScore.ToString();
+					hiScoreText = AppContext.GameData.HiScore.ToString();
 
-				x = (ScreenManager.GraphicsDevice.Viewport.Width - Fonts.HeaderFont.MeasureString(s).X) * 0.5f;
+				x = (ScreenManager.GraphicsDevice.Viewport.Width - Fonts.HeaderFont.MeasureString(hiScoreText).X) * 0.5f;
 
-				title = new TextControl(Fonts.HeaderFont, new Vector2(x, title.Position.Y + 30), Color.White, s);
+				title = new TextControl(Fonts.HeaderFont, new Vector2(x, title.Position.Y + 30), Color.White, hiScoreText);
 				scorePanel.AddChild(title);
 
 				ImageButtonControl btn = new ImageButtonControl(BitGame.RestartButton, new Vector2(80, title.Position.Y + 120));

@@ -278,8 +278,7 @@ namespace Bouncy.Game
         {
             try
             {
-                LeaderboardEntry cache = GeneratePlayCache();
-                PhoneApplicationService.Current.State["AutoSave"] = cache;
+                PhoneApplicationService.Current.State["AutoSave"] = GeneratePlayCache();
             }
             catch (Exception ex)
             {
@@ -401,7 +400,7 @@ namespace Bouncy.Game
         {
             // The count rises by one and always stays within 1..MAX_SHURIKEN. Already active
             // shurikens are activated again.
-            activeShurikenCount = (int)MathHelper.Clamp(activeShurikenCount + 1, 1, MAX_SHURIKEN);
+            activeShurikenCount = MathHelper.Clamp(activeShurikenCount + 1, MIN_SHURIKEN, MAX_SHURIKEN);
 
             for (int i = 0; i < activeShurikenCount; i++)
             {
@@ -587,22 +586,22 @@ namespace Bouncy.Game
 
 
             //Spawn spikes after certain score.
-            int offset = 1;
+            int minSpikeCount = 1;
             if (AppContext.GameMode == GameMode.CLASSIC)
             {
                 if (AppContext.PlayData.Score % 2 == 0)
                 {
                     // Every even score adds one spike, up to 9 at score 16.
-                    activeSpikeCount = (int)MathHelper.Clamp(activeSpikeCount + 1, MIN_SPIKE, MAX_SPIKE);
+                    activeSpikeCount = MathHelper.Clamp(activeSpikeCount + 1, MIN_SPIKE, MAX_SPIKE);
                 }
 
-                if (activeSpikeCount > 3 && activeSpikeCount < 9)
+                if (activeSpikeCount > 3 && activeSpikeCount < MAX_SPIKE)
                 {
-                    offset = 3;
+                    minSpikeCount = 3;
                 }
-                else if(activeSpikeCount == 9 && AppContext.PlayData.Score > (activeSpikeCount + activeSpikeCount * 0.5))
+                else if(activeSpikeCount == MAX_SPIKE && AppContext.PlayData.Score > (activeSpikeCount + activeSpikeCount * 0.5))
                 {
-                    offset = 4;
+                    minSpikeCount = 4;
                 }
             }
             else
@@ -615,22 +614,22 @@ namespace Bouncy.Game
 
                 if (AppContext.PlayData.Score % 2 == 0)
                 {
-                    activeSpikeCount = (int)MathHelper.Clamp(activeSpikeCount + 1, MIN_SPIKE, SHURIKEN_MAX_SPIKE);
+                    activeSpikeCount = MathHelper.Clamp(activeSpikeCount + 1, MIN_SPIKE, SHURIKEN_MAX_SPIKE);
                 }
 
                 if (activeSpikeCount > 3.5f && activeSpikeCount < SHURIKEN_MAX_SPIKE)
                 {
-                    offset = 2;
+                    minSpikeCount = 2;
                 }
                 else if (activeSpikeCount == SHURIKEN_MAX_SPIKE && AppContext.PlayData.Score > (activeSpikeCount + activeSpikeCount * 0.5))
                 {
-                    offset = 3;
+                    minSpikeCount = 3;
                 }
             }
 
-            // RandomNext's upper-bound rule is not shown here. GenerateSpikeBarrier loops to
-            // spikeCount inclusive, so it shows one spike more than the number it receives.
-            GenerateSpikeBarrier(Utility.RandomNext(offset, activeSpikeCount), hero.Bit.Direction);
+            // GenerateSpikeBarrier loops to spikeCount inclusive, so it shows one spike more than the
+            // number it receives.
+            GenerateSpikeBarrier(Utility.RandomNext(minSpikeCount, activeSpikeCount), hero.Bit.Direction);
         }
 
         /// <summary>

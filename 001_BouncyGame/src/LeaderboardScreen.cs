@@ -154,18 +154,18 @@ namespace Bouncy.Game
             lastPositionY = posY;
         }
 
-        private Panel CreateLeaderboardEntryControl(PridaVexUser score, ref float positionY)
+        private Panel CreateLeaderboardEntryControl(PridaVexUser user, ref float positionY)
         {
             Color color = Color.White;
 
             Panel controlPanel = new Panel(new Vector2(10, positionY), new Vector2(460, 28));
 
-            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(15, controlPanel.Position.Y), color, score.Rank.ToString()));
-            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(80, controlPanel.Position.Y), color, score.Username));
+            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(15, controlPanel.Position.Y), color, user.Rank.ToString()));
+            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(80, controlPanel.Position.Y), color, user.Username));
             // Aligns the score to the right: it ends 5 units before the row's right edge at x = 10
             // + 460 = 470.
-            float x = 10 + controlPanel.Size.X - (5 + Fonts.ScoreFont.MeasureString(score.Score).X);
-            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(x, controlPanel.Position.Y), color, score.Score));
+            float x = 10 + controlPanel.Size.X - (5 + Fonts.ScoreFont.MeasureString(user.Score).X);
+            controlPanel.AddChild(new TextControl(Fonts.ScoreFont, new Vector2(x, controlPanel.Position.Y), color, user.Score));
 
             // Each row is 28 units high with a 1-unit gap, so row n starts at 175 + 29n.
             positionY = controlPanel.Position.Y + controlPanel.Size.Y + 1;

@@ -37,7 +37,7 @@ namespace Bouncy.Game
 
 		Sprite bitMe;
 
-		ButtonControl button;
+		ButtonControl colorButton;
 
 		Random random = new Random();
 
@@ -75,8 +75,8 @@ namespace Bouncy.Game
 				bitMe.SetCurrentAnimation("idle");
 
 				// Invisible hit area over the mascot; tapping it changes the background.
-				button = new ButtonControl(new Vector2(170, 220), new Vector2(140, 130));
-				button.Touch += new EventHandler<EventArgs>(ColorButton_Touch);
+				colorButton = new ButtonControl(new Vector2(170, 220), new Vector2(140, 130));
+				colorButton.Touch += new EventHandler<EventArgs>(ColorButton_Touch);
 
 				// The logo starts off screen above the top and slides down after a half-second
 				// delay.
@@ -100,9 +100,9 @@ namespace Bouncy.Game
                 // The play button's x of 656 is beyond the panel's start at 480; it is positioned
                 // relative to that off-screen start so it ends up on screen when the panel slides
                 // in.
-                ImageButtonControl playButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\PlayButton"), new Vector2(656, panelOne.Position.Y)) { UserData = "play" };
-				playButton.Touch += new EventHandler<EventArgs>(Button_Touch);
-				panelOne.AddChild(playButton);
+                ImageButtonControl menuButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\PlayButton"), new Vector2(656, panelOne.Position.Y)) { UserData = "play" };
+				menuButton.Touch += new EventHandler<EventArgs>(Button_Touch);
+				panelOne.AddChild(menuButton);
 
 				panelOne.Alpha = TransitionAlpha;
 
@@ -124,19 +124,19 @@ namespace Bouncy.Game
 
 				x = 144;
 
-				playButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\RateButton"), new Vector2(x, panelTwo.Position.Y)) { UserData = "rate" };
-				playButton.Touch += new EventHandler<EventArgs>(Button_Touch);
-				panelTwo.AddChild(playButton);
+				menuButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\RateButton"), new Vector2(x, panelTwo.Position.Y)) { UserData = "rate" };
+				menuButton.Touch += new EventHandler<EventArgs>(Button_Touch);
+				panelTwo.AddChild(menuButton);
 
 				x = 256;
 
-				playButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\ScoreButton"), new Vector2(x, panelTwo.Position.Y)) { UserData = "leaderboard" };
-				playButton.Touch += new EventHandler<EventArgs>(Button_Touch);
-				panelTwo.AddChild(playButton);
+				menuButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\ScoreButton"), new Vector2(x, panelTwo.Position.Y)) { UserData = "leaderboard" };
+				menuButton.Touch += new EventHandler<EventArgs>(Button_Touch);
+				panelTwo.AddChild(menuButton);
 
-				playButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\AboutButton"), new Vector2(368, panelTwo.Position.Y)) { UserData = "about" };
-				playButton.Touch += new EventHandler<EventArgs>(Button_Touch);
-				panelTwo.AddChild(playButton);
+				menuButton = new ImageButtonControl(content.Load<Texture2D>(@"Buttons\AboutButton"), new Vector2(368, panelTwo.Position.Y)) { UserData = "about" };
+				menuButton.Touch += new EventHandler<EventArgs>(Button_Touch);
+				panelTwo.AddChild(menuButton);
 
 				panelTwo.Alpha = TransitionAlpha;
 
@@ -182,10 +182,7 @@ namespace Bouncy.Game
 		{
 			// The checkbox's new state is read after the toggle, so the click sound plays only
 			// when sound has just been turned on.
-			string s = (sender as CheckboxControl).UserData as string;
-			bool yesNo = (sender as CheckboxControl).BooleanState;
-
-            AppContext.GameData.Sound = yesNo;
+            AppContext.GameData.Sound = (sender as CheckboxControl).BooleanState;
 
             if( AppContext.GameData.Sound )
                 SoundManager.PlaySound("sfx_click");
@@ -201,15 +198,15 @@ namespace Bouncy.Game
 
 		private void Button_Touch(object sender, EventArgs e)
 		{
-			string s = (sender as ImageButtonControl).UserData as string;
+			string buttonId = (sender as ImageButtonControl).UserData as string;
             // Every button except "rate" leaves the menu, so only those slide the panels out and
             // save data; rating opens an external page and the menu stays.
-            bool b = true;
+            bool leavesMenu = true;
 
             if (AppContext.GameData.Sound)
                 SoundManager.PlaySound("sfx_click");
 
-            switch (s)
+            switch (buttonId)
 			{
                 case "play":
 				    ScreenManager.AddScreen(new ModeSelectScreen(), PlayerIndex.One);
@@ -222,11 +219,11 @@ namespace Bouncy.Game
 				    break;
                 case "rate":
                     BitGame.ShowRateGame();
-                    b = false;
+                    leavesMenu = false;
                     break;
 			}
 
-            if (b)
+            if (leavesMenu)
             {
                 ReverseTransition();
                 AppContext.Save();
@@ -323,7 +320,7 @@ namespace Bouncy.Game
 
             foreach (GestureSample gesture in input.Gestures)
             {
-                button.HandleTouch(gesture);
+                colorButton.HandleTouch(gesture);
             }
         }
         #endregion

@@ -102,12 +102,12 @@ namespace Bouncy.Game
                 email = BitGame.Email;
 
                 // Username
-                Panel panelUsername = new Panel(
+                Panel panelProfile = new Panel(
                     new Vector2(0, 120),
                     new Vector2(480, 250)
                     );
 
-                Panel upContainer = new Panel(
+                Panel usernameContainer = new Panel(
                     new Vector2(0, 150),
                     new Vector2(480, 120)
                     );
@@ -142,10 +142,10 @@ namespace Bouncy.Game
                 // touched.
                 tboxUsername.Touch += new EventHandler<EventArgs>(tboxUsername_Touch);
 
-                upContainer.AddChild(usernameTitle);
-                upContainer.AddChild(tboxUsername);
+                usernameContainer.AddChild(usernameTitle);
+                usernameContainer.AddChild(tboxUsername);
 
-                panelUsername.AddChild(upContainer);
+                panelProfile.AddChild(usernameContainer);
 
                 // Email
                 Panel panelEmail = new Panel(
@@ -178,19 +178,19 @@ namespace Bouncy.Game
                 panelEmail.AddChild(emailTitle);
                 panelEmail.AddChild(tboxEmail);
 
-                panelUsername.AddChild(panelEmail);
+                panelProfile.AddChild(panelEmail);
 
                 // Save button
-                ImageButtonControl btnPanel = new ImageButtonControl(
+                ImageButtonControl btnSave = new ImageButtonControl(
                     content.Load<Texture2D>("Buttons\\SaveButton"),
                     new Vector2(30, 440));
-                btnPanel.Touch += new EventHandler<EventArgs>(saveButton_Touch);
+                btnSave.Touch += new EventHandler<EventArgs>(saveButton_Touch);
 
-                panelUsername.AddChild(btnPanel);
+                panelProfile.AddChild(btnSave);
 
-                panelUsername.Alpha = TransitionAlpha;
+                panelProfile.Alpha = TransitionAlpha;
 
-                MenuControls.Add(panelUsername);
+                MenuControls.Add(panelProfile);
 
                 // Pridavex
                 MenuControls.Add(new ImageControl(
