@@ -7,7 +7,7 @@ internal sealed partial class AchievementSubmitter : RangedListOperation
     /// Adds one updater per achievement that needs submitting, then the loader last. The loader's
     /// result replaces the items. Range is zero.
     /// </summary>
-    public AchievementSubmitter(Game pGame, User pUser, AchievementList pAchievements, ILockProvider pDelegate) : base(pGame, pUser, pDelegate)
+    public AchievementSubmitter(Game pGame, User pUser, AchievementList pAchievements, ILockProvider pLockProvider) : base(pGame, pUser, pLockProvider)
     {
         if (pAchievements == null)
         {
@@ -19,12 +19,12 @@ internal sealed partial class AchievementSubmitter : RangedListOperation
         {
             if (achievement.NeedsSubmit)
             {
-                AchievementUpdater job = new AchievementUpdater(pGame, pUser, achievement, pDelegate);
+                AchievementUpdater job = new AchievementUpdater(pGame, pUser, achievement, pLockProvider);
                 this.AddJob(job);
                 Log.WriteInfo(StringResources.InfoMyAchievementsListControllerSubmitting + achievement.Award.ID + StringResources.MESSAGE_END);
             }
         }
-        AchievementsLoader loader = new AchievementsLoader(pGame, pUser, pAchievements.AwardList, pDelegate);
+        AchievementsLoader loader = new AchievementsLoader(pGame, pUser, pAchievements.AwardList, pLockProvider);
         loader.AddStatusHandler(new EventHandler<StatusEventArgs>(this.OnAchievementsLoaded));
         this.AddJob(loader);
     }
@@ -37,11 +37,11 @@ internal sealed partial class AchievementSubmitter : RangedListOperation
     {
         if (aEventArgs.IsSuccess())
         {
-            AchievementsLoader aKey = aEventArgs.GetOperation() as AchievementsLoader;
-            if ((aKey != null) && (aKey.GetItems() != null))
+            AchievementsLoader aLoader = aEventArgs.GetOperation() as AchievementsLoader;
+            if ((aLoader != null) && (aLoader.GetItems() != null))
             {
                 Log.WriteInfo(StringResources.InfoMyAchievementsListControllerReceived);
-                this.SetItems(aKey.GetItems());
+                this.SetItems(aLoader.GetItems());
             }
         }
     }

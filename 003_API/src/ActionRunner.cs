@@ -14,13 +14,13 @@ internal sealed partial class ActionRunner : ExecutionContext
         {
             // True once a job has run since the last idle notification, so the "not finished"
             // change event fires once per burst of work.
-            bool flag = false;
+            bool jobsRan = false;
             while (true)
             {
                 // Fires only after work was done and no fetching jobs remain scheduled.
-                if (flag && (this.m_delegate != null) && (this.m_scheduledFetchingJobs == 0))
+                if (jobsRan && (this.m_delegate != null) && (this.m_scheduledFetchingJobs == 0))
                 {
-                    flag = false;
+                    jobsRan = false;
                     EventDispatcher.DoCallback<ChangeEventArgs>(this.m_delegate, this, new ChangeEventArgs(this, false));
                 }
                 if (!this.m_jobWakeupHandle.WaitOne() || (this.m_ready && (this.m_queue == null)) || (this.m_ready && (this.m_scheduledFetchingJobs == 0)))
@@ -39,7 +39,7 @@ internal sealed partial class ActionRunner : ExecutionContext
                             continue;
                         }
                         this.ExecuteJob(peekJob);
-                        flag = true;
+                        jobsRan = true;
                         continue;
                     }
                     // Synchronous jobs run back to back and are dequeued one by one. An
@@ -47,7 +47,7 @@ internal sealed partial class ActionRunner : ExecutionContext
                     while (peekJob != null)
                     {
                         this.ExecuteJob(peekJob);
-                        flag = true;
+                        jobsRan = true;
                         if (peekJob.IsAsynchronous())
                         {
                             break;

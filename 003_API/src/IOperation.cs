@@ -6,6 +6,6 @@ internal interface IOperation
     ActionState State { get; }
     bool IsAsynchronous();
     void Start(ExecutionContext context);
-    void Cancel2(object reason);
+    void Cancel(object reason);
     event EventHandler<RequestCompletedEventArgs> Completed;
 }

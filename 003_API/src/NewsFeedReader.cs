@@ -22,17 +22,17 @@ internal static partial class NewsFeedReader
         settings.IgnoreWhitespace = true;
         List<NewsFeedItem> list = new List<NewsFeedItem>();
         // True while inside an "item" element.
-        bool flag = false;
+        bool inItem = false;
         string title = null;
         string description = null;
         string guid = null;
         string link = null;
-        string author = null;
-        string original = null;
-        DateTime minValue = DateTime.MinValue;
+        string authorId = null;
+        string authorLogin = null;
+        DateTime pubDate = DateTime.MinValue;
         // Set only when an "sl:data" element's ID equals eventType and its next node reads exactly
         // "true". A null eventType keeps it false.
-        bool flag2 = false;
+        bool isEvent = false;
         try
         {
             using (XmlReader reader = XmlReader.Create(input, settings))
@@ -44,10 +44,10 @@ internal static partial class NewsFeedReader
                         case XmlNodeType.Element:
                             if (reader.Name == "item")
                             {
-                                flag = true;
+                                inItem = true;
                                 break;
                             }
-                            if (flag)
+                            if (inItem)
                             {
                                 if (reader.Name == "title")
                                 {
@@ -71,7 +71,7 @@ internal static partial class NewsFeedReader
                                 }
                                 if (reader.Name == "pubDate")
                                 {
-                                    minValue = GetDateTimeWithoutCdata(reader, DateTime.MinValue);
+                                    pubDate = GetDateTimeWithoutCdata(reader, DateTime.MinValue);
                                 }
                                 // The creator's ID attribute becomes the author, and its Login
                                 // attribute is passed on as the next field.
@@ -79,11 +79,11 @@ internal static partial class NewsFeedReader
                                 {
                                     if (reader.MoveToAttribute("ID") && reader.ReadAttributeValue())
                                     {
-                                        author = reader.Value;
+                                        authorId = reader.Value;
                                     }
                                     if (reader.MoveToAttribute("Login") && reader.ReadAttributeValue())
                                     {
-                                        original = reader.Value;
+                                        authorLogin = reader.Value;
                                     }
                                 }
                                 // A data element for another event type is skipped and does not
@@ -96,7 +96,7 @@ internal static partial class NewsFeedReader
                                         {
                                             // Ordinal comparison, so "True" or "TRUE" count as
                                             // false.
-                                            flag2 = string.Compare("true", reader.Value, StringComparison.Ordinal) == 0;
+                                            isEvent = string.Compare("true", reader.Value, StringComparison.Ordinal) == 0;
                                         }
                                     }
                                     else
@@ -113,19 +113,19 @@ internal static partial class NewsFeedReader
                                 // Items lacking a title or a description are dropped silently.
                                 if (!string.IsNullOrEmpty(title) && !string.IsNullOrEmpty(description))
                                 {
-                                    list.Add(new NewsFeedItem(title, description, guid, author, original, link, minValue, flag2));
+                                    list.Add(new NewsFeedItem(title, description, guid, authorId, authorLogin, link, pubDate, isEvent));
                                 }
                                 // Every field is reset after each item, so values never carry into
                                 // the next item.
-                                flag = false;
+                                inItem = false;
                                 title = null;
                                 description = null;
                                 guid = null;
-                                author = null;
-                                original = null;
+                                authorId = null;
+                                authorLogin = null;
                                 link = null;
-                                minValue = DateTime.MinValue;
-                                flag2 = false;
+                                pubDate = DateTime.MinValue;
+                                isEvent = false;
                             }
                             continue;
                         default:

@@ -8,7 +8,7 @@ internal abstract partial class ProviderCallbackToken
 	/// </summary>
 	protected void OnBrowserNavigated(Object sender, WebBrowserEventArgs e)
 	{
-		if (this.Delegate != null && sender == (Object) this.Delegate && e != null && e.Url != null)
+		if (this.Delegate != null && sender == this.Delegate && e != null && e.Url != null)
 		{
 			Log.WriteInfo(string.Concat("Received URL form browser: ", e.Url, StringResources.Get(268381594)));
 			DidLoadUrl(e);

@@ -35,7 +35,7 @@ internal abstract class RequestControllerBase : IRequestController
         ServerRequest request = m_request;
         if (request != null)
         {
-            request.Cancel2(new PridavexError(GsNetworkingError.RequestIsCancelled, StatusCode.RequestCancelled));
+            request.Cancel(new PridavexError(GsNetworkingError.RequestIsCancelled, StatusCode.RequestCancelled));
         }
     }
 

@@ -13,7 +13,7 @@ internal sealed partial class ScoreSearchController : ControllerBase, IRequestCo
         if (aFinishedJob != null)
         {
             ScoresLoader loader = (ScoresLoader) aFinishedJob;
-            this.SetSearchList((ScoreSearchList) loader.GetSearchList());
+            this.SetSearchList(loader.GetSearchList());
             this.SetMyScore(loader.GetMyScore());
             this.SetTotalCount(loader.GetTotalCount());
             if (!loader.HasRangeRank())

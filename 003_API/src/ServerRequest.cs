@@ -99,7 +99,7 @@ internal abstract partial class ServerRequest : ServiceOperation, IOperation
 
 	/// <summary>
 	/// Does nothing while cancelling. A Skip from Validate finishes with success and nothing is
-	/// sent. State is checked again under the lock, so a Cancel2 arriving after validation prevents
+	/// sent. State is checked again under the lock, so a Cancel arriving after validation prevents
 	/// Send.
 	/// </summary>
 	public virtual void Start(ExecutionContext context)
@@ -145,7 +145,7 @@ internal abstract partial class ServerRequest : ServiceOperation, IOperation
 	/// state is a cancel only when the error has status RequestCancelled; otherwise it is a
 	/// failure.
 	/// </summary>
-	public void Cancel2(object reason)
+	public void Cancel(object reason)
 	{
 		lock (LockProvider)
 		{
@@ -166,7 +166,7 @@ internal abstract partial class ServerRequest : ServiceOperation, IOperation
 				foreach (IOperation child in _children)
 				{
 					child.Completed -= OnChildCompleted;
-					child.Cancel2(reason);
+					child.Cancel(reason);
 				}
 			}
 		}

@@ -48,7 +48,7 @@ internal sealed class SessionController : RequestControllerBase, ISessionControl
         }
         for (int i = index + 1; i < jobs.Length; i++)
         {
-            jobs[i].Cancel2(new PridavexError(GsNetworkingError.RequestIsCancelled, StatusCode.RequestCancelled));
+            jobs[i].Cancel(new PridavexError(GsNetworkingError.RequestIsCancelled, StatusCode.RequestCancelled));
         }
         OnRequestCompleted(job);
     }

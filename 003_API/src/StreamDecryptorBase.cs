@@ -99,8 +99,8 @@ internal partial class StreamDecryptorBase : RequestHandlerBase
 				Log.WriteError(string.Format(CultureInfo.InvariantCulture, GsNetworkingTrace.StartReadingAsync, start, webRequest.RequestUri.AbsoluteUri));
 			}
 			
-			bool is_ok = true;
-			Exception cim_e = null;
+			bool notCancelled = true;
+			Exception error = null;
 			HttpWebResponse webResponse;
 			
 			try
@@ -110,26 +110,26 @@ internal partial class StreamDecryptorBase : RequestHandlerBase
 			catch (System.Security.SecurityException e)
 			{
 				webResponse = null;
-				cim_e = e;
+				error = e;
 			}
 			catch (ProtocolViolationException e)
 			{
 				webResponse = null;
-				cim_e = e;
+				error = e;
 			}
 			catch (WebException e)
 			{
 				// Ignore event if the user cancelled the request.
-				is_ok = (e.Status != WebExceptionStatus.RequestCanceled);
+				notCancelled = (e.Status != WebExceptionStatus.RequestCanceled);
 				// A WebException for an HTTP error status still carries the response, so its
 				// status and body can be reported. For transport failures e.Response is null.
 				webResponse = (HttpWebResponse) e.Response;
-				cim_e = e;
+				error = e;
 			}
-			// is_ok is false only for a cancelled request, which is not reported.
-			if (is_ok)
+			// A cancelled request is not reported.
+			if (notCancelled)
 			{
-				ResponseReceived(webRequest, webResponse, callback, cim_e);
+				ResponseReceived(webRequest, webResponse, callback, error);
 			}
 		}
 	}

@@ -7,17 +7,17 @@ internal sealed partial class UserRequestBodyWriter : BodyRequest
     /// Writes {user: {id, device id, image: {type, and optionally url and id}}}. The scopes close
     /// even when the switch throws.
     /// </summary>
-    protected override void BuildRequestBody(IRequestWriter anRequest)
+    protected override void BuildRequestBody(IRequestWriter aWriter)
     {
-        using (anRequest.BeginObject())
+        using (aWriter.BeginObject())
         {
-            using (anRequest.BeginObject(StringResources.KEY_USER))
+            using (aWriter.BeginObject(StringResources.KEY_USER))
             {
-                anRequest.SetString(StringResources.KEY_ID, this.GetUser().ID);
-                anRequest.SetString(StringResources.REQUEST_PARAM_DEVICE_ID, this.GetDevice().ID);
-                using (anRequest.BeginObject(StringResources.REQUEST_PARAM_IMAGE))
+                aWriter.SetString(StringResources.KEY_ID, this.GetUser().ID);
+                aWriter.SetString(StringResources.REQUEST_PARAM_DEVICE_ID, this.GetDevice().ID);
+                using (aWriter.BeginObject(StringResources.REQUEST_PARAM_IMAGE))
                 {
-                    anRequest.SetString(StringResources.REQUEST_PARAM_IMAGE_TYPE, ImageSourceMapper.ConvertToText(this.GetImageSource()));
+                    aWriter.SetString(StringResources.REQUEST_PARAM_IMAGE_TYPE, ImageSourceMapper.ConvertToText(this.GetImageSource()));
                     // The URL and image ID are written only for a Pridavex image source with a
                     // non-null image ID.
                     if ((this.GetImageSource() == UserImageSource.Pridavex) && (this.GetImageId() != null))
@@ -25,12 +25,12 @@ internal sealed partial class UserRequestBodyWriter : BodyRequest
                         switch (this.GetImageKind())
                         {
                             case ImageKind.Avatar:
-                                anRequest.SetString(StringResources.REQUEST_PARAM_IMAGE_URL, StringResources.IMAGE_URL_TYPE_USER_AVATAR_URL_SMALL);
+                                aWriter.SetString(StringResources.REQUEST_PARAM_IMAGE_URL, StringResources.IMAGE_URL_TYPE_USER_AVATAR_URL_SMALL);
                                 Log.WriteInfo(StringResources.INFO_USER_AVATAR_URL_WARNING_DEPRECATED);
                                 break;
 
                             case ImageKind.Portrait:
-                                anRequest.SetString(StringResources.REQUEST_PARAM_IMAGE_URL, StringResources.IMAGE_URL_TYPE_USER_PORTRAIT_URL_SMALL);
+                                aWriter.SetString(StringResources.REQUEST_PARAM_IMAGE_URL, StringResources.IMAGE_URL_TYPE_USER_PORTRAIT_URL_SMALL);
                                 Log.WriteInfo(StringResources.INFO_USER_IMAGE_URL_WARNING);
                                 break;
 
@@ -39,7 +39,7 @@ internal sealed partial class UserRequestBodyWriter : BodyRequest
                             default:
                                 throw new InvalidOperationException(StringResources.ERROR_USER_IMAGE_URL_TYPE_NOT_SUPPORTED);
                         }
-                        anRequest.SetString(StringResources.REQUEST_PARAM_IMAGE_ID, this.GetImageId());
+                        aWriter.SetString(StringResources.REQUEST_PARAM_IMAGE_ID, this.GetImageId());
                     }
                 }
             }

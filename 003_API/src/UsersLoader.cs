@@ -39,12 +39,12 @@ internal sealed partial class UsersLoader : RangedListOperation
             {
                 foreach (PaymentProviderContext entry in aContext.GetData().GetChildren())
                 {
-                    User user2 = new User(entry.GetValue(StringResources.KEY_USER), false);
-                    if (this.GetUser().HasIdenticalID(user2.ID))
+                    User entryUser = new User(entry.GetValue(StringResources.KEY_USER), false);
+                    if (this.GetUser().HasIdenticalID(entryUser.ID))
                     {
-                        user2 = this.GetUser();
+                        entryUser = this.GetUser();
                     }
-                    list.Add(user2);
+                    list.Add(entryUser);
                 }
             }
         }

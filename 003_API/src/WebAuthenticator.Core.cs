@@ -12,14 +12,14 @@ internal sealed partial class WebAuthenticator
 {
     private static readonly Dictionary<string, string> DefaultStatistics = new Dictionary<string, string>();
     private readonly string _authenticationUrl;
-    private readonly IList<string> _requestDict;
+    private readonly IList<string> _requestValues;
     private string _accessTokenKey;
     private string _accessTokenSecret;
 
     internal WebAuthenticator(string authenticationUrl, IList<string> requestValues)
     {
         _authenticationUrl = authenticationUrl;
-        _requestDict = requestValues;
+        _requestValues = requestValues;
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ internal sealed partial class WebAuthenticator
 
     private void OnRequestFailed(object sender, ResponseEventArgs e)
     {
-        e.Handler.Completed -= OnResourceManagerChanged;
+        e.Handler.Completed -= OnRequestTokenReceived;
         e.Handler.Failed -= OnRequestFailed;
         this.SetRequestHandler(null);
         Log.WriteInfo("Request token failed: " + e.Status + " " + e.StatusText);

@@ -9,23 +9,23 @@ internal sealed partial class WebAuthenticator : ProviderCallbackToken
 	/// The handlers detach themselves and the request handler is cleared first, so further events
 	/// from the same handler cannot re-enter this method.
 	/// </summary>
-	private void OnResourceManagerChanged(Object sender, ResponseEventArgs e)
+	private void OnRequestTokenReceived(Object sender, ResponseEventArgs e)
 	{
-		e.Handler.Completed -= OnResourceManagerChanged;
+		e.Handler.Completed -= OnRequestTokenReceived;
 		e.Handler.Failed -= OnRequestFailed;
 		this.SetRequestHandler(null);
 		
-		AuthenticationContext resourceManager = new AuthenticationContext(e.Response, ReadConfiguration(e.Response), DefaultStatistics);
-		this.SetAuthenticationContext(resourceManager);
+		AuthenticationContext authenticationContext = new AuthenticationContext(e.Response, ReadConfiguration(e.Response), DefaultStatistics);
+		this.SetAuthenticationContext(authenticationContext);
 		if (this.Delegate != null)
 		{
-			_accessTokenKey = resourceManager.GetValue(Consts.AuthenticationAccessTokenKey);
-			_accessTokenSecret = resourceManager.GetValue(Consts.AuthenticationAccessTokenSecret);
+			_accessTokenKey = authenticationContext.GetValue(Consts.AuthenticationAccessTokenKey);
+			_accessTokenSecret = authenticationContext.GetValue(Consts.AuthenticationAccessTokenSecret);
 			Log.WriteInfo("AccessTokenKey " + (string.IsNullOrEmpty(_accessTokenKey) ? "<none>" : "<received>"));
 			Log.WriteInfo("AccessTokenSecret " + (string.IsNullOrEmpty(_accessTokenSecret) ? "<none>" : "<received>"));
 			Dictionary<String, String> dict = new Dictionary<String, String>();
 			dict.Add(Consts.AuthenticationAccessTokenKey, UrlEncoder.Encode(_accessTokenKey));
-			dict.Add(StringResources.Get(268394157), UrlEncoder.Encode(_requestDict[0]));
+			dict.Add(StringResources.Get(268394157), UrlEncoder.Encode(_requestValues[0]));
 			// State changes before NavigateTo, so anything raised during navigation already sees
 			// Authenticating.
 			this.State = ConnectionState.Authenticating;

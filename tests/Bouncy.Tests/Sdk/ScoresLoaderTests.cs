@@ -116,7 +116,7 @@ namespace Bouncy.Tests.Sdk
             CountingProcessor processor = new CountingProcessor();
             BuddiesLoader query = new BuddiesLoader(TestGame, Me, "bob", processor);
             query.Start(null);
-            query.Cancel2(new Pridavex.CoreSocial.API.PridavexError(GsNetworkingError.RequestIsCancelled, Pridavex.CoreSocial.API.StatusCode.RequestCancelled));
+            query.Cancel(new Pridavex.CoreSocial.API.PridavexError(GsNetworkingError.RequestIsCancelled, Pridavex.CoreSocial.API.StatusCode.RequestCancelled));
             Assert.Equal(1, processor.Cancelled);
             Assert.Equal(ActionState.FinishedWithCancel, query.State);
         }

@@ -19,7 +19,7 @@ namespace Pridavex.CoreSocial.API
 		/// <summary>
 		/// Results range from int.MinValue to uint.MaxValue, stored as double so both ends fit.
 		/// </summary>
-		public const double MaxResult = (double)uint.MaxValue;
-		public const double MinResult = (double)int.MinValue;
+		public const double MaxResult = uint.MaxValue;
+		public const double MinResult = int.MinValue;
 	}
 }
