@@ -23,7 +23,7 @@ namespace Bouncy.Host
         static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static,
             null, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
 
-        static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
         /// <summary>
         /// Where State is kept while the game is deactivated; BOUNCY_TOMBSTONE overrides the default.
@@ -151,7 +151,7 @@ namespace Bouncy.Host
             foreach (KeyValuePair<string, object> entry in PhoneApplicationService.Current.State)
             {
                 Type type = entry.Value.GetType();
-                entries[entry.Key] = new[] { type.AssemblyQualifiedName, JsonSerializer.Serialize(entry.Value, type, json) };
+                entries[entry.Key] = new[] { type.AssemblyQualifiedName, JsonSerializer.Serialize(entry.Value, type, jsonOptions) };
             }
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(TombstonePath)));
             File.WriteAllText(TombstonePath, JsonSerializer.Serialize(entries));
@@ -161,7 +161,7 @@ namespace Bouncy.Host
         {
             Dictionary<string, string[]> entries = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(TombstonePath));
             foreach (KeyValuePair<string, string[]> entry in entries)
-                PhoneApplicationService.Current.State[entry.Key] = JsonSerializer.Deserialize(entry.Value[1], Type.GetType(entry.Value[0], true), json);
+                PhoneApplicationService.Current.State[entry.Key] = JsonSerializer.Deserialize(entry.Value[1], Type.GetType(entry.Value[0], true), jsonOptions);
         }
     }
 }

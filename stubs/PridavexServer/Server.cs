@@ -52,7 +52,7 @@ namespace PridavexServer
         public static Server Start(int port, string secret)
         {
             Server server = new Server();
-            Array.Copy(SHA256.HashData(Encoding.UTF8.GetBytes(secret)), server.key, 16);
+            Array.Copy(SHA256.HashData(Encoding.UTF8.GetBytes(secret)), server.key, server.key.Length);
             server.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.listener.Start();
             Thread thread = new Thread(server.Run);

@@ -41,11 +41,11 @@ namespace Bouncy.Tests
                 Assert.Contains("1) rate *\n  2) not now", output.ToString());
                 Assert.False(AppContext.GameData.Rated);
 
-                int c = BackgroundScreen.ColorIndex;
+                int firstColor = BackgroundScreen.ColorIndex;
                 for (int i = 1; i <= 8; i++)
                 {
                     Gfx.Tap(240, 280);
-                    Assert.Equal((c + i) % 8, BackgroundScreen.ColorIndex);
+                    Assert.Equal((firstColor + i) % 8, BackgroundScreen.ColorIndex);
                 }
 
                 bool sound = AppContext.GameData.Sound;

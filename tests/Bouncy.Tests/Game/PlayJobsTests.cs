@@ -58,11 +58,11 @@ namespace Bouncy.Tests
         {
             for (int i = 0; i < 5000 && AppContext.PlayData.Score < score; i++)
             {
-                var c = game.GeneratePlayCache();
-                var spikes = (c.BitMe.VelocityX > 0 ? c.RSpikes : c.LSpikes).Where(s => !s.Hidden).ToList();
+                var cache = game.GeneratePlayCache();
+                var spikes = (cache.BitMe.VelocityX > 0 ? cache.RSpikes : cache.LSpikes).Where(s => !s.Hidden).ToList();
                 float target = Enumerable.Range(18, 47).Select(t => t * 10f).Where(t => spikes.All(s => t + 23 < s.Y || t - 79 > s.Y + 50))
-                    .OrderBy(t => Math.Abs(t - c.BitMe.Y)).First();
-                if (c.BitMe.Y > target && c.BitMe.VelocityY > 0) Gfx.Tap(240, 400); else Gfx.Frames(1);
+                    .OrderBy(t => Math.Abs(t - cache.BitMe.Y)).First();
+                if (cache.BitMe.Y > target && cache.BitMe.VelocityY > 0) Gfx.Tap(240, 400); else Gfx.Frames(1);
             }
             Assert.Equal(score, AppContext.PlayData.Score);
         }
@@ -70,11 +70,11 @@ namespace Bouncy.Tests
         // The hero just short of the right wall, no spike there, score - 1 points made.
         static void Wall(GameplayScreen game, int score)
         {
-            var c = game.GeneratePlayCache();
-            c.Score = score - 1;
-            (c.BitMe.X, c.BitMe.Y, c.BitMe.Gravity, c.BitMe.Direction) = (458, 400, 0.07f, MoveDirection.Left);
-            c.RSpikes.ForEach(s => s.Hidden = true);
-            game.RestoreData(c);
+            var cache = game.GeneratePlayCache();
+            cache.Score = score - 1;
+            (cache.BitMe.X, cache.BitMe.Y, cache.BitMe.Gravity, cache.BitMe.Direction) = (458, 400, 0.07f, MoveDirection.Left);
+            cache.RSpikes.ForEach(s => s.Hidden = true);
+            game.RestoreData(cache);
             Gfx.Frames(5);
         }
 
@@ -99,11 +99,11 @@ namespace Bouncy.Tests
 
             Gfx.Tap(240, 400);
             Fly(game, 1);
-            var c = game.GeneratePlayCache();
-            Assert.True(c.RSpikes.All(s => s.Hidden) && c.LSpikes.Count(s => !s.Hidden) == 2);
+            var cache = game.GeneratePlayCache();
+            Assert.True(cache.RSpikes.All(s => s.Hidden) && cache.LSpikes.Count(s => !s.Hidden) == 2);
             Fly(game, 5);
-            c = game.GeneratePlayCache();
-            Assert.Equal((0.08, 3), (Math.Round(Math.Abs(c.BitMe.Gravity), 3), c.SpikeCount));
+            cache = game.GeneratePlayCache();
+            Assert.Equal((0.08, 3), (Math.Round(Math.Abs(cache.BitMe.Gravity), 3), cache.SpikeCount));
 
             var boom = Gfx.Game.Components.OfType<ParticleSystem>().Last();
             int free = boom.FreeParticleCount;
@@ -128,10 +128,10 @@ namespace Bouncy.Tests
                 Assert.Equal(count, active());
             }
 
-            var c = game.GeneratePlayCache();
-            var shuriken = c.Shurikens.First(s => s.Active);
-            (shuriken.X, shuriken.Y) = (c.BitMe.X, c.BitMe.Y);
-            game.RestoreData(c);
+            var cache = game.GeneratePlayCache();
+            var shuriken = cache.Shurikens.First(s => s.Active);
+            (shuriken.X, shuriken.Y) = (cache.BitMe.X, cache.BitMe.Y);
+            game.RestoreData(cache);
             Console.SetIn(new StringReader("1\n"));
             Gfx.Frames(2);
             Assert.Equal(GameStatus.GAMEOVER, Status);
