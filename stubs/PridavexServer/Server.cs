@@ -1,4 +1,4 @@
-// Stand-in for the online leaderboard service the SDK (003_API) talks to: an HTTP server on
+// Stand-in for the online leaderboard service the SDK (Pridavex) talks to: an HTTP server on
 // 127.0.0.1 keeping devices, players and scores in memory, answering in the SDK's wire format
 // (a JSON envelope, AES encrypted with the key made from the game secret).
 // Usage: PridavexServer <game secret> [port, default 8642]
