@@ -303,9 +303,10 @@ namespace Bouncy.ParticleEngine
             //create particle objects and transfer to queue
             for (int i = 0; i < particleCount; i++)
             {
-                // particleCount follows Random.Next, so the maximum is excluded: 5 and 8 emit 5 to 7, equal
-                // bounds emit exactly that many, and a maximum below the minimum throws. When the
-                // pool is empty it grows by ten, and those particles stay in the list for good.
+                // particleCount follows Random.Next, so the maximum is excluded: 5 and 8 emit 5 to
+                // 7, equal bounds emit exactly that many, and a maximum below the minimum throws.
+                // When the pool is empty it grows by ten, and those particles stay in the list for
+                // good.
                 if (freeParticles.Count == 0)
                 {
                     for (int ii = 0; ii < 10; ii++)
